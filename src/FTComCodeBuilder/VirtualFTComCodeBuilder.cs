@@ -5,6 +5,7 @@ using torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
 {
+    using VirtualFTComCode = torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode.VirtualFTComCode;
     internal partial class VirtualFTComCodeBuilder
     {
         #region Private

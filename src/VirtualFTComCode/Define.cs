@@ -51,7 +51,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
         /// equals the parameter collection count, so a paramlist longer or shorter than the
         /// collection gets a different separator layout. A null paramlist gives "F( )".
         /// </summary>
-        public string GetCallString (string[] paramlist)
+        public string GetCallString (params string[] paramlist)
         {
             string call;
             int i = 0;
@@ -72,7 +72,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
             return call;
         }
 
-        public void GenerateCall(AddCodeLine addCodeLine, int indentation, string[] paramlist)
+        public void GenerateCall(AddCodeLine addCodeLine, int indentation, params string[] paramlist)
         {
              // The call is terminated with ";" and handed to the caller's line sink.
              string call = this.GetCallString(paramlist) + ";";

@@ -1,15 +1,11 @@
 using TorneTec.Hbc.Data;
 using torneTec.FlexRayMM.MessageManager.Interfaces;
 using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
-using torneTec.FlexRayMM.FTComCodeGenerator.FibexAccessor;
 using torneTec.FlexRayMM.AbstractGenerator.Interfaces;
 using torneTec.FlexRayMM.AbstractGenerator;
-using torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.HeaderBuilder;
 using torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder;
 using torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder;
-using torneTec.FlexRayMM.FTComCodeGenerator.Helper;
 using torneTec.Bus.Common.BusDataAccessSupporter.Interfaces;
-using torneTec.FlexRayMM.FTComCodeGenerator.Utilities;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
 {

@@ -38,7 +38,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
         /// with two declared parameters and args "a","b" the result is "name( a,  b );". Passing
         /// null gives "name( );".
         /// </summary>
-        public string GetCallString(string[] paramlist)
+        public string GetCallString(params string[] paramlist)
         {
             string tempStr;
             int count = 0;
@@ -59,7 +59,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
             return tempStr;
         }
 
-        public void GenerateCall(AddCodeLine addCodeLine, int indentation, string[] paramlist)
+        public void GenerateCall(AddCodeLine addCodeLine, int indentation, params string[] paramlist)
         {
             addCodeLine.Invoke(GetCallString(paramlist), indentation);
         }

@@ -1,4 +1,3 @@
-using torneTec.FlexRayMM.FTComCodeGenerator.Interfaces;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
 {

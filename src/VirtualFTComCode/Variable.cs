@@ -38,7 +38,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
 
         public bool IsVolatile { get { return this.m_IsVolatile; } set { this.m_IsVolatile = value; } }
 
-        public Variable( DataType type, string identifier, int order):base(identifier, order)
+        public Variable( DataType type, string identifier, int order = 0):base(identifier, order)
         {
             m_IsPointer = false;
             m_IsVolatile = false;

@@ -1113,7 +1113,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                                         // default value defined in ECU description, for signal cache only
                                         String defaultValue = Convert.ToString(accessorObj.BusCfgSignaIfc.Data.CodedDefaultValue.GetValue(HILSignal), cultureEnUS);
                                         // constant value initialization
-                                        dsftcomRealMessageDataType innerDataType = ((dsftcomMessageManipulationData)(dataVariable.DataType)).MessageDataType;
+                                        DataType innerDataType = ((dsftcomMessageManipulationData)(dataVariable.DataType)).MessageDataType;
                                         // First() throws if the HIL signal has no related bus
                                         // signal, or the bus signal has no coding. Generation then
                                         // stops for the whole reset body instead of skipping the

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using TorneTec.Hbc.Data;
 using TorneTec.Hbc.Data.Filters;
 using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
@@ -17,6 +16,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 {
+    using VirtualFTComCode = torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode.VirtualFTComCode;
     static partial class RealFrameRelatedAPIBuilder
     {
 

@@ -20,7 +20,7 @@ using torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 {
-    internal static class RealFrameRelatedAPIBuilder
+    internal static partial class RealFrameRelatedAPIBuilder
     {
         #region Private Methods
 

@@ -21,10 +21,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             Variable dstVariable;
             string CodeLine;
             //Check if physical value exist 
-            if (MsgVariable.DataType.PhysValue != null)
+            if (((MessageType)MsgVariable.DataType).PhysValue != null)
             {
                 //Generate E2E & TxSL Updated Code
-                string TXSLPhysValueUpdated = MsgVariable.Identifier + "." + MsgVariable.DataType.TXSLPhysValueUpdated.Identifier;
+                string TXSLPhysValueUpdated = MsgVariable.Identifier + "." + ((MessageType)MsgVariable.DataType).TXSLPhysValueUpdated.Identifier;
                 // This emits an "if" block with no else, so the "else" written next attaches to
                 // it; nothing may be emitted between the two calls.
                 GenerateCodedUpdateIfPhysicalSLWasUpdated(MsgVariable, addCodeLine, TXSLPhysValueUpdated, ref indentation, GenerateCodedMask, accessorObj);
@@ -33,12 +33,12 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                 addCodeLine("{", indentation++);
                 // When physical was not updated, coded TxSL is the source and PhysValue is derived
                 // from it, keeping both sides consistent.
-                srcVariable = MsgVariable.DataType.TXSLValue;
-                dstVariable = MsgVariable.DataType.Value;
+                srcVariable = ((MessageType)MsgVariable.DataType).TXSLValue;
+                dstVariable = ((MessageType)MsgVariable.DataType).Value;
                 CodeLine = RealSignalDataTypeRelatedBuilder.GetSignalVariableCopyCode(MsgVariable, srcVariable, dstVariable);
                 addCodeLine(CodeLine, indentation);
-                srcVariable = MsgVariable.DataType.Value;
-                dstVariable = MsgVariable.DataType.PhysValue;
+                srcVariable = ((MessageType)MsgVariable.DataType).Value;
+                dstVariable = ((MessageType)MsgVariable.DataType).PhysValue;
                 CodeLine = RealSignalDataTypeRelatedBuilder.GetPhysicalConversionCode(MsgVariable, srcVariable, dstVariable, accessorObj);
                 addCodeLine(CodeLine, indentation);
                 addCodeLine("}", --indentation);
@@ -47,8 +47,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             {
                 // With no physical value, the coded TxSL value is copied straight into Value with
                 // no conversion.
-                srcVariable = MsgVariable.DataType.TXSLValue;
-                dstVariable = MsgVariable.DataType.Value;
+                srcVariable = ((MessageType)MsgVariable.DataType).TXSLValue;
+                dstVariable = ((MessageType)MsgVariable.DataType).Value;
                 CodeLine = RealSignalDataTypeRelatedBuilder.GetSignalVariableCopyCode(MsgVariable, srcVariable, dstVariable);
                 addCodeLine(CodeLine, indentation);
             }
@@ -66,12 +66,12 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             //Generate E2E & TxSL Updated Code
             addCodeLine("if ( " + TXSLPhysValueUpdated + " == 1)", indentation);
             addCodeLine("{", indentation++);
-            srcVariable = MsgVariable.DataType.TXSLPhysValue;
-            dstVariable = MsgVariable.DataType.PhysValue;
+            srcVariable = ((MessageType)MsgVariable.DataType).TXSLPhysValue;
+            dstVariable = ((MessageType)MsgVariable.DataType).PhysValue;
             CodeLine = RealSignalDataTypeRelatedBuilder.GetSignalVariableCopyCode(MsgVariable, srcVariable, dstVariable);
             addCodeLine(CodeLine, indentation);
-            srcVariable = MsgVariable.DataType.PhysValue;
-            dstVariable = MsgVariable.DataType.Value;
+            srcVariable = ((MessageType)MsgVariable.DataType).PhysValue;
+            dstVariable = ((MessageType)MsgVariable.DataType).Value;
             // Value must be computed from PhysValue after PhysValue has been copied; swapping the
             // steps converts the old physical value.
             CodeLine = RealSignalDataTypeRelatedBuilder.GetCodedConversionCode(MsgVariable, srcVariable, dstVariable, accessorObj);

@@ -7,7 +7,7 @@ using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 {
-	internal static class RealFrameRelatedAPIBuilder{
+	internal static partial class RealFrameRelatedAPIBuilder{
 	
 	
 		private static void GenerateFrameRelatedSignalStatusUpdate(AddCodeLine addCodeLine, 

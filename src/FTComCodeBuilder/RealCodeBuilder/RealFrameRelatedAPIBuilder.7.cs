@@ -9,6 +9,7 @@ using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
 using torneTec.FlexRayMM.AbstractGenerator.Interfaces;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
+using torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel;
 #endregion
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 {
@@ -470,6 +471,107 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             {
                 addCodeLine("}", --indentation);
             }
+        }
+        /// \brief Generates the code for packing a signal into a frame: the transmit counterpart of GenerateSignalUnpack.
+        /// The message value is copied into a local nData as wide as the coded length and written into the frame cache
+        /// at the corrected start bit; a message with TxSL fields first takes its value from them.
+        internal static void GenerateSignalPack(IKMatrixData kMatrixData, VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine, IObjectBase HILSignalInstance, FrameRelatedAPI function, FrameVariable frameCache, int indentation, bool fibexPlusMode, BDASAccessors accessorObj)
+        {
+            String sCodeLine;
+            IFormatProvider provider = CultureInfo.GetCultureInfo("en-US");
+            IObjectBase managementSignalInstance = accessorObj.BusCfgSignalInstanceIfc.Relations.ECUSignalInstanceRef.Children(HILSignalInstance).First();
+            IObjectBase managementSignal = accessorObj.BusCfgSignalInstanceIfc.Relations.IsChildOfBusCfgSignal.Children(HILSignalInstance).First();
+            IObjectBase signal = accessorObj.BusCfgSignaIfc.Relations.ECUSignalRef.Children(managementSignal).First();
+            IObjectBase matrixCoding = accessorObj.KMatrixSignalIfc.Relations.IsParentOfKMatrixCoding.Children(signal).First();
+
+            EEndianessType signalInstanceEndianess = accessorObj.KMatrixSignaInstancelIfc.Data.Endianess.GetValue(managementSignalInstance).Value;
+            UInt32 signalLength = Convert.ToUInt32(accessorObj.KMatrixCodingIfc.Data.CodedBitLength.GetValue(matrixCoding).Value, provider);
+            UInt32 startBitPosition = Convert.ToUInt32(accessorObj.KMatrixSignaInstancelIfc.Data.BitPosition.GetValue(managementSignalInstance).Value.ToString(), provider);
+
+            CorrectStartBitPosition(kMatrixData, ref startBitPosition, signalLength, signalInstanceEndianess, accessorObj);
+
+            // As in the unpack, a position inside a sub-frame is moved by the sub-frame's corrected offset.
+            if (fibexPlusMode && accessorObj.KMatrixSignaInstancelIfc.Relations.IsChildOfKMatrixSubFrame.Children(managementSignalInstance).Count() > 0)
+            {
+                IObjectBase matrixSubFrame = accessorObj.KMatrixSignaInstancelIfc.Relations.IsChildOfKMatrixSubFrame.Children(managementSignalInstance).First();
+                UInt32 offsetInCurrentSubFrame = Convert.ToUInt32(accessorObj.KMatrixSubFrameIfc.Data.BitPosition.GetValue(matrixSubFrame).Value);
+                EEndianessType endianess = accessorObj.KMatrixSubFrameIfc.Data.Endianess.GetValue(matrixSubFrame).Value;
+                UInt32 length = Convert.ToUInt32(accessorObj.KMatrixSubFrameIfc.Data.Length.GetValue(matrixSubFrame).Value);
+
+                CorrectStartBitPosition(kMatrixData, ref offsetInCurrentSubFrame, length, endianess, accessorObj);
+                startBitPosition += offsetInCurrentSubFrame;
+            }
+
+            // The send side of a message that is also received is the message itself; its twin is the receive side.
+            MessageVariable message = frameCache.MessageVariables.FirstOrDefault(messageVar => object.ReferenceEquals(messageVar.RelatedHILSignal, managementSignal));
+            if (message == null)
+            {
+                return;
+            }
+
+            string frameDataName = frameCache.Identifier + "." + ((HALdsftcomFrame)frameCache.DataType).Data.Identifier;
+            string messageDataVarName = message.Identifier + "." + ((MessageType)message.DataType).Value.Identifier;
+            string nDataType;
+
+            if (signalLength > 32)
+            {
+                nDataType = SignalDataTypeChecker.Is64bitMessage(message) ? "UInt64" : "Float64";
+            }
+            else if (signalLength > 16)
+            {
+                if (SignalDataTypeChecker.GetSignalDataTypeDeclaration(message).CompareTo("Float32") == 0)
+                {
+                    nDataType = "Float32";
+                }
+                else
+                {
+                    nDataType = SignalDataTypeChecker.IsMsgAnIntVariable(message) ? "Int32" : "UInt32";
+                }
+            }
+            else if (signalLength > 8)
+            {
+                nDataType = SignalDataTypeChecker.IsMsgAnIntVariable(message) ? "Int16" : "UInt16";
+            }
+            else
+            {
+                nDataType = SignalDataTypeChecker.IsMsgAnIntVariable(message) ? "Int8" : "UInt8";
+            }
+
+            // This block scopes nData to a single pack.
+            addCodeLine("{", indentation++);
+            addCodeLine(nDataType + " nData;", indentation);
+
+            RealChecksBuilder.GenerateIntegrityCheck(virtualCode, addCodeLine, message, indentation);
+
+            if (((MessageType)message.DataType).TXSLValue != null)
+            {
+                GenerateSLValueAssignment(message, addCodeLine, ref indentation, true, accessorObj);
+            }
+
+            // A 64-bit message value is an array of eight bytes: its leading bytes are copied into nData, the reverse
+            // of the DSFRAL_COPYnTOARR8 copy of the unpack.
+            if (SignalDataTypeChecker.Is64bitMessage(message))
+            {
+                sCodeLine = "memcpy( &nData, " + messageDataVarName + ", sizeof( nData ) );";
+            }
+            else
+            {
+                sCodeLine = "nData = ( " + nDataType + " )" + messageDataVarName + ";";
+            }
+            addCodeLine(sCodeLine, indentation);
+
+            if (signalInstanceEndianess == EEndianessType.Little)
+            {
+                sCodeLine = "DSFRAL_PACK_MESSAGE_TO_FRAME_CACHELE( ";
+            }
+            else
+            {
+                sCodeLine = "DSFRAL_PACK_MESSAGE_TO_FRAME_CACHEBE( ";
+            }
+            sCodeLine += frameDataName + ", nData, " + startBitPosition + ", " + signalLength + " );";
+            addCodeLine(sCodeLine, indentation);
+
+            addCodeLine("}", --indentation);
         }
     }
 }

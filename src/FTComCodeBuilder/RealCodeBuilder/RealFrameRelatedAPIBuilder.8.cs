@@ -82,7 +82,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                                 else
                                     currMessage = message;
 
-                                lineString = currMessage.Identifier + "." + currMessage.DataType.RXUpdate.Identifier + " = 1;";
+                                lineString = currMessage.Identifier + "." + ((MessageType)currMessage.DataType).RXUpdate.Identifier + " = 1;";
                                 addCodeLine(lineString, indentation);
                             }
                             else
@@ -100,9 +100,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 
                     // The counter member is optional in the data type. When it is absent, only the
                     // update flag is set.
-                    if (currMessage != null && currMessage.DataType.Counter != null)
+                    if (currMessage != null && ((MessageType)currMessage.DataType).Counter != null)
                     {
-                        lineString = currMessage.Identifier + "." + currMessage.DataType.Counter.Identifier + " += 1;";
+                        lineString = currMessage.Identifier + "." + ((MessageType)currMessage.DataType).Counter.Identifier + " += 1;";
                         addCodeLine(lineString, indentation);
                     }
 
@@ -202,7 +202,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                                                         else
                                                             currMessage = message;
 
-                                                        lineString = currMessage.Identifier + "." + currMessage.DataType.RXUpdate.Identifier + " = 1;";
+                                                        lineString = currMessage.Identifier + "." + ((MessageType)currMessage.DataType).RXUpdate.Identifier + " = 1;";
                                                         addCodeLine(lineString, indentation);
                                                     }
                                                     else
@@ -215,9 +215,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 
                                             }
 
-                                            if (currMessage != null && currMessage.DataType.Counter != null)
+                                            if (currMessage != null && ((MessageType)currMessage.DataType).Counter != null)
                                             {
-                                                lineString = currMessage.Identifier + "." + currMessage.DataType.Counter.Identifier + " += 1;";
+                                                lineString = currMessage.Identifier + "." + ((MessageType)currMessage.DataType).Counter.Identifier + " += 1;";
                                                 addCodeLine(lineString, indentation);
                                             }
                                         }

@@ -11,7 +11,6 @@ using torneTec.FlexRayMM.AbstractGenerator.Interfaces;
 using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 using torneTec.FlexRayMM.FTComCodeGenerator.Comparer;
 using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
-using torneTec.FlexRayMM.FTComCodeGenerator.CommonHelpers;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 {

@@ -96,7 +96,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             
         }
 
-        internal static void GeneratePhysicalMessageSendAPIBody(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine, SignalRelatedAPI function, int indentation, DataAccessLib.Accessors.BDASAccessors accessorObj)
+        internal static void GeneratePhysicalMessageSendAPIBody(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine, SignalRelatedAPI function, int indentation, BDASAccessors accessorObj)
         {
             string codeLine;
 
@@ -318,7 +318,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             
         }
 
-        internal static void GeneratePhysicalMessageReceiveAPIBody(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine, SignalRelatedAPI function, int indentation, DataAccessLib.Accessors.BDASAccessors accessorObj)
+        internal static void GeneratePhysicalMessageReceiveAPIBody(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine, SignalRelatedAPI function, int indentation, BDASAccessors accessorObj)
         {
             string codeLine;
 
@@ -563,7 +563,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         /// order between runs.
         /// </summary>
         internal static void GenerateRXSignalResetAPI(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine,
-                      SignalRelatedAPI function, int indentation, DataAccessLib.Accessors.BDASAccessors accessorObj)
+                      SignalRelatedAPI function, int indentation, BDASAccessors accessorObj)
         {
 
             // Internal, message reset
@@ -668,7 +668,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         /// the coded default value rather than the initial value.
         /// </summary>
         internal static void GenerateTXSignalResetAPI(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine,
-                      SignalRelatedAPI function, int indentation, DataAccessLib.Accessors.BDASAccessors accessorObj)
+                      SignalRelatedAPI function, int indentation, BDASAccessors accessorObj)
         {
 
             // Internal message reset
@@ -792,7 +792,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         /// the message has no manipulation control variable.
         /// </summary>
         internal static void GenerateACSignalResetAPI(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine,
-                      SignalRelatedAPI function, int indentation, DataAccessLib.Accessors.BDASAccessors accessorObj)
+                      SignalRelatedAPI function, int indentation, BDASAccessors accessorObj)
         {
             //Internal AC reset
 
@@ -893,7 +893,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         }
 
         internal static void GenerateSignalRelatedAPIBody(VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine,
-                    SignalRelatedAPI function, int indentation, DataAccessLib.Accessors.BDASAccessors accessorObj)
+                    SignalRelatedAPI function, int indentation, BDASAccessors accessorObj)
         {
             // Function types not listed here produce no body.
             switch (function.APIFunctionType)

@@ -700,7 +700,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                         // matches the frame's assigned value.
                         if (taskChainCounterValue != null)
                         {
-                                if ((UInt32)taskChainCounterValue == outFrameCache.RelatedTaskChainCounterValer[function.RelatedTaskChainCounter.Identifier])
+                                if ((UInt32)taskChainCounterValue == outFrameCache.RelatedTaskChainCounterValue[function.RelatedTaskChainCounter.Identifier])
                                 {
                                 str = "if ((" + CycleLo.Identifier + " - " + TimingAnalyzer.GetTXBCToCompare(relatedKMatrixFrame, communicationTask, accessorObj) + ") % " + System.Convert.ToUInt32(accessorObj.KMatrixFrameIfc.Data.CycleRepetition.GetValue(relatedKMatrixFrame), usFormatInfo) + " == 0)";
 

@@ -27,7 +27,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
              FrameCacheVariable.GlobalDirection == EDirection.BOTH)
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                    virtualCode.m_HALElements["void"], 
+                    (DataType)virtualCode.m_HALElements["void"], 
                     "dsftcom_tx_crc_signal_group_init_",
                     EFrameRelatedAPIType.CRCSignalGroupInit, 
                     FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -35,7 +35,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
             else 
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                     virtualCode.m_HALElements["void"],
+                     (DataType)virtualCode.m_HALElements["void"],
                      "dsftcom_rx_crc_signal_group_init_",
                      EFrameRelatedAPIType.CRCSignalGroupInit,
                      FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -54,7 +54,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 FrameCacheVariable.GlobalDirection == EDirection.BOTH)
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                      virtualCode.m_HALElements["void"],
+                      (DataType)virtualCode.m_HALElements["void"],
                       "dsftcom_tx_crc_enable_",
                       EFrameRelatedAPIType.TXCRCEnable,
                       FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -63,7 +63,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
             else
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                      virtualCode.m_HALElements["void"],
+                      (DataType)virtualCode.m_HALElements["void"],
                       "dsftcom_rx_crc_enable_",
                       EFrameRelatedAPIType.RXCRCEnable,
                       FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -80,7 +80,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 FrameCacheVariable.GlobalDirection == EDirection.BOTH)
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                     virtualCode.m_HALElements["void"],
+                     (DataType)virtualCode.m_HALElements["void"],
                      "dsftcom_tx_crc_disable_",
                      EFrameRelatedAPIType.TXCRCDisable,
                      FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -91,7 +91,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 // The receive disable API is stored in RelatedTXCRCDisable, the same property used
                 // for send, so at most one disable API is kept per frame.
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                     virtualCode.m_HALElements["void"],
+                     (DataType)virtualCode.m_HALElements["void"],
                      "dsftcom_rx_crc_disable_",
                      EFrameRelatedAPIType.RXCRCDisable,
                      FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -111,7 +111,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 FrameCacheVariable.GlobalDirection == EDirection.BOTH)
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                     virtualCode.m_HALElements["void"],
+                     (DataType)virtualCode.m_HALElements["void"],
                      "dsftcom_tx_crc_config_",
                      EFrameRelatedAPIType.TXCRCConfig,
                      FrameCacheVariable, 1, fibexPlusMode, accessorObj);
@@ -120,7 +120,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 // created it, because Dictionary.Add throws on a duplicate key.
                 if (!newAPI.ParametersCollection.Keys.Contains("CrcId"))
                 {
-                    tmpVariable = new Variable(virtualCode.m_HALElements["UInt32"], "CrcId", 0);
+                    tmpVariable = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "CrcId", 0);
                     newAPI.ParametersCollection.Add(tmpVariable.Identifier, tmpVariable);
                 }
 
@@ -129,13 +129,13 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
             else
             {
                 newAPI = VirtualAPIBuilder.CreateFrameAPI(virtualCode,
-                     virtualCode.m_HALElements["void"],
+                     (DataType)virtualCode.m_HALElements["void"],
                      "dsftcom_rx_crc_config_",
                      EFrameRelatedAPIType.RXCRCConfig,
                      FrameCacheVariable, 1, fibexPlusMode, accessorObj);
                 if (!newAPI.ParametersCollection.Keys.Contains("CrcId"))
                 {
-                    tmpVariable = new Variable(virtualCode.m_HALElements["UInt32"], "CrcId", 0);
+                    tmpVariable = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "CrcId", 0);
                     newAPI.ParametersCollection.Add(tmpVariable.Identifier, tmpVariable);
                 }
                 FrameCacheVariable.RelatedRXCRCConfig = newAPI;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TorneTec.Hbc.Data;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.FlexRayMM.Communication.FTComDataModel.FTComData;
-using torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.CodeBuilderHelper;
 using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
 using torneTec.FlexRayMM.AbstractGenerator.CommonHelpers;
 

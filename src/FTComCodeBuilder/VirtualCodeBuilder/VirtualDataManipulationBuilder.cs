@@ -1,5 +1,6 @@
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuilder
 {
+  using VirtualFTComCode = torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
   using System;
   using System.Collections.Generic;
   using System.Linq;

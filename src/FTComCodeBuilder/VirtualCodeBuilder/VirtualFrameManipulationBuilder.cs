@@ -6,6 +6,7 @@ using System.Linq;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuilder
 {
+    using VirtualFTComCode = torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode.VirtualFTComCode;
     /// <summary>
     /// Builds the virtual C model for frame manipulation: shared control and data structures, the
     /// manipulation functions that act on them, and one volatile variable per frame and

@@ -3,9 +3,7 @@ using torneTec.FlexRayMM;
 using torneTec.FlexRayMM.AbstractGenerator.CoreInterfaces;
 using torneTec.FlexRayMM.FlexRayDataModel;
 using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
-using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode.UserInterface;
 using torneTec.FlexRayMM.MessageManager;
-using torneTec.FlexRayMM.FTComCodeGenerator.Interfaces;
 using torneTec.FlexRayMM.MessageManager.CoreInterfaces;
 
 

@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuilder
 {
+    using VirtualFTComCode = torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode.VirtualFTComCode;
     /// <summary>
     /// This class holds methods that create the FTCom Frame cache Variables
     /// </summary>

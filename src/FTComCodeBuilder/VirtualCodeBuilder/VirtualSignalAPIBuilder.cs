@@ -3,9 +3,7 @@ using System.Linq;
 
 using TorneTec.Hbc.Data;
 
-using torneTec.FlexRayMM.FTComCodeGenerator.Interfaces;
 using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
-using torneTec.FlexRayMM.FTComCodeGenerator.Globals;
 using torneTec.FlexRayMM.AbstractGenerator.CommonHelpers;
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuilder
 {

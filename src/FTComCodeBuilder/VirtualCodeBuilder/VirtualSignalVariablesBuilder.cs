@@ -485,7 +485,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
       {
         IObjectBase busCfgSignalInstance = accessorObj.BusCfgSignalInstanceIfc.Relations.ECUSignalInstanceRef.Children(HILSignalInstance).First();
         IObjectBase busCfgFrame = accessorObj.BusCfgSignalInstanceIfc.Relations.IsChildOfBusCfgFrame.Children(HILSignalInstance).First();
-        IObjectBase ecu = CommonDMChecker.GetSendingEcuOfKmatrixSignalInstance(busCfgSignalInstance, true,CommonDMChecker.GetFlexRayChannelNameOf(busCfgFrame));
+        IObjectBase ecu = CommonDMChecker.GetSendingEcuOfKmatrixSignalInstance(busCfgSignalInstance, true,CommonDMChecker.GetFlexRayChannelNameOf(busCfgFrame)).FirstOrDefault();
 
         //Determine if this signal instance belongs to the ECU the MPA belongs to
         IObjectBase ecuForExtension = FrameRelatedChecker.GetECUForSignalAPIExtension(HILSignalInstance, accessorObj);

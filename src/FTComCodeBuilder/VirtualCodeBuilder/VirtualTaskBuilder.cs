@@ -5,7 +5,6 @@ using System.Globalization;
 
 using TorneTec.Hbc.Data;
 using torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode;
-using torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.ECURelatedCodeBuilder;
 using FlexProducer = torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 
 namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuilder
@@ -222,8 +221,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
             // one API object and its collections.
             if (!m_VirtualCode.m_APIContainer.ContainsKey(apiName))
             {
-                obj = new FTComTaskAPI(m_VirtualCode.m_HALElements["void"], apiName, EVariableType.dsftcom_ret_value, FTComTask);
-                DataType returnType = m_VirtualCode.HALElements["UInt32"];
+                obj = new FTComTaskAPI((DataType)m_VirtualCode.m_HALElements["void"], apiName, 0, FTComTask);
+                DataType returnType = (DataType)m_VirtualCode.HALElements["UInt32"];
                 m_VirtualCode.m_APIContainer.Add(obj.Identifier, obj);
             }
             else
@@ -590,13 +589,13 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                                 if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("pCtrl"))
                                 {
                                     // required only if the function is created, add mandatory local variables for handling data
-                                    Variable pCtrl = new Variable(m_VirtualCode.HALElements["dsflexrayCtrl"], "pCtrl", 0);
+                                    Variable pCtrl = new Variable((DataType)m_VirtualCode.HALElements["dsflexrayCtrl"], "pCtrl", 0);
                                     pCtrl.IsPointer = true;
                                     FTComTaskAPI.LocalVariablesCollection.Add(pCtrl.Identifier, pCtrl);
                                 }
                                 if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("nBuffer"))
                                 {
-                                    Variable nBuffer = new Variable(m_VirtualCode.HALElements["UInt32"], "nBuffer", 0);
+                                    Variable nBuffer = new Variable((DataType)m_VirtualCode.HALElements["UInt32"], "nBuffer", 0);
                                     FTComTaskAPI.LocalVariablesCollection.Add(nBuffer.Identifier, nBuffer);
                                 }
                             }
@@ -613,13 +612,13 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                                 if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("pCtrl"))
                                 {
                                     // required only if the function is created, add mandatory local variables for handling data
-                                    Variable pCtrl = new Variable(m_VirtualCode.HALElements["dsflexrayCtrl"], "pCtrl", 0);
+                                    Variable pCtrl = new Variable((DataType)m_VirtualCode.HALElements["dsflexrayCtrl"], "pCtrl", 0);
                                     pCtrl.IsPointer = true;
                                     FTComTaskAPI.LocalVariablesCollection.Add(pCtrl.Identifier, pCtrl);
                                 }
                                 if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("nBuffer"))
                                 {
-                                    Variable nBuffer = new Variable(m_VirtualCode.HALElements["UInt32"], "nBuffer", 0);
+                                    Variable nBuffer = new Variable((DataType)m_VirtualCode.HALElements["UInt32"], "nBuffer", 0);
                                     FTComTaskAPI.LocalVariablesCollection.Add(nBuffer.Identifier, nBuffer);
                                 }
                             }
@@ -640,7 +639,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                         // declared once per task API.
                         if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("curr_cycle_lo_value"))
                         {
-                            DataType type = m_VirtualCode.HALElements["UInt32"];
+                            DataType type = (DataType)m_VirtualCode.HALElements["UInt32"];
                             Variable cycle = new Variable(type, "curr_cycle_lo_value", 0);
                             FTComTaskAPI.LocalVariablesCollection.Add(cycle.Identifier, cycle);     
                         }
@@ -703,7 +702,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
 
                         if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("curr_cycle_lo_value"))
                         {
-                            DataType type = m_VirtualCode.HALElements["UInt32"];
+                            DataType type = (DataType)m_VirtualCode.HALElements["UInt32"];
                             Variable cycle = new Variable(type, "curr_cycle_lo_value", 0);
                             FTComTaskAPI.LocalVariablesCollection.Add(cycle.Identifier, cycle);
                         }
@@ -715,7 +714,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                             // add current cylce high for FIBEX PLUS mode
                             if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("curr_cycle_hi_value"))
                             {
-                                DataType type = m_VirtualCode.HALElements["UInt32"];
+                                DataType type = (DataType)m_VirtualCode.HALElements["UInt32"];
                                 Variable cycle = new Variable(type, "curr_cycle_hi_value", 0);
                                 FTComTaskAPI.LocalVariablesCollection.Add(cycle.Identifier, cycle);
                             }
@@ -732,7 +731,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                                     type == FlexProducer.EFrameTriggeringType.LongSlotEvenProcessed ||
                                     type == FlexProducer.EFrameTriggeringType.LongSlotOddProcessed)
                                 {
-                                    DataType type2 = m_VirtualCode.HALElements["UInt32"];
+                                    DataType type2 = (DataType)m_VirtualCode.HALElements["UInt32"];
                                     Variable cycle = new Variable(type2, "curr_cycle_hi_value", 0);
                                     FTComTaskAPI.LocalVariablesCollection.Add(cycle.Identifier, cycle);
                                 }

@@ -109,20 +109,20 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                     int parametersCount = 0;
                     // The function returns void and takes exactly SlotId, BaseCycle and
                     // CycleRepetition, with orders 0, 1 and 2 from parametersCount.
-                    API = new XCPRelatedAPI(virtualCode.m_HALElements["void"], strUncommitAPI, 0, EXCPRelatedAPIType.BUFFER_UNCOMMIT);
+                    API = new XCPRelatedAPI((DataType)virtualCode.m_HALElements["void"], strUncommitAPI, 0, EXCPRelatedAPIType.BUFFER_UNCOMMIT);
 
                     //2 Defines Uncommit API parameters
 
                     //2.1 SlotId
-                    Variable parameter = new Variable(virtualCode.m_HALElements["UInt32"], "SlotId", parametersCount++);
+                    Variable parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "SlotId", parametersCount++);
                     API.ParametersCollection.Add(parameter.Identifier, parameter);
 
                     //2.2 BaseCycle
-                    parameter = new Variable(virtualCode.m_HALElements["UInt32"], "BaseCycle", parametersCount++);
+                    parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "BaseCycle", parametersCount++);
                     API.ParametersCollection.Add(parameter.Identifier, parameter);
 
                     //2.3 CycleRepetition
-                    parameter = new Variable(virtualCode.m_HALElements["UInt32"], "CycleRepetition", parametersCount++);
+                    parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "CycleRepetition", parametersCount++);
                     API.ParametersCollection.Add(parameter.Identifier, parameter);
 
                     virtualCode.APIContainer.Add(API.Identifier, API);
@@ -171,11 +171,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 {
                     // API stays null for any other APIType, and the first ParametersCollection.Add
                     // would then throw. Callers here pass only the four callback types.
-                    API = new XCPRelatedAPI(virtualCode.HALElements["dsftcomCallbackRegisterStatus"], identifier, 0, APIType);
+                    API = new XCPRelatedAPI((DataType)virtualCode.HALElements["dsftcomCallbackRegisterStatus"], identifier, 0, APIType);
                 }
                 else if (APIType == EXCPRelatedAPIType.RX_CALLBACK_UNREGISTER || APIType == EXCPRelatedAPIType.TX_CALLBACK_UNREGISTER)
                 {
-                    API = new XCPRelatedAPI(virtualCode.HALElements["dsftcomCallbackUnregisterStatus"], identifier, 0, APIType);
+                    API = new XCPRelatedAPI((DataType)virtualCode.HALElements["dsftcomCallbackUnregisterStatus"], identifier, 0, APIType);
                 }
 
 
@@ -186,32 +186,32 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                     // Any APIversion other than 1 takes the pointer form.
                     if (APIversion == 1)
                     {
-                        parameter = new Variable(virtualCode.m_HALElements["UInt16"], "P2PHandle", parametersCount++);
+                        parameter = new Variable((DataType)virtualCode.m_HALElements["UInt16"], "P2PHandle", parametersCount++);
                     }
                     else
                     {
-                        parameter = new Variable(virtualCode.m_HALElements["void"], "P2PHandle", parametersCount++);
+                        parameter = new Variable((DataType)virtualCode.m_HALElements["void"], "P2PHandle", parametersCount++);
                         parameter.IsPointer = true;
                     }
                     API.ParametersCollection.Add(parameter.Identifier, parameter);
                 }
 
                 //SlotId
-                parameter = new Variable(virtualCode.m_HALElements["UInt32"], "SlotId", parametersCount++);
+                parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "SlotId", parametersCount++);
                 API.ParametersCollection.Add(parameter.Identifier, parameter);
 
                 //BaseCycle
-                parameter = new Variable(virtualCode.m_HALElements["UInt32"], "BaseCycle", parametersCount++);
+                parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "BaseCycle", parametersCount++);
                 API.ParametersCollection.Add(parameter.Identifier, parameter);
 
                 //CycleRepetition
-                parameter = new Variable(virtualCode.m_HALElements["UInt32"], "CycleRepetition", parametersCount++);
+                parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "CycleRepetition", parametersCount++);
                 API.ParametersCollection.Add(parameter.Identifier, parameter);
 
                 if (APIType == EXCPRelatedAPIType.TX_CALLBACK_REGISTER)
                 {
                     //MaxFrameLength
-                    parameter = new Variable(virtualCode.m_HALElements["UInt32"], "MaxFrameLength", parametersCount++);
+                    parameter = new Variable((DataType)virtualCode.m_HALElements["UInt32"], "MaxFrameLength", parametersCount++);
                     // MaxFrameLength is passed as a pointer to UInt32 and exists only for TX
                     // register functions.
                     parameter.IsPointer = true;
@@ -222,11 +222,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                     {
                         // Callback is the last parameter, so parametersCount is not incremented.
                         // For TX register its order is 5, and for RX register it is 4.
-                        parameter = new Variable(virtualCode.m_HALElements["tx_callback_t"], "Callback", parametersCount);
+                        parameter = new Variable((DataType)virtualCode.m_HALElements["tx_callback_t"], "Callback", parametersCount);
                     }
                     else
                     {
-                        parameter = new Variable(virtualCode.m_HALElements["tx_callback2_t"], "Callback", parametersCount);
+                        parameter = new Variable((DataType)virtualCode.m_HALElements["tx_callback2_t"], "Callback", parametersCount);
                     }
                     API.ParametersCollection.Add(parameter.Identifier, parameter);
                 }
@@ -234,11 +234,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 {
                     if (APIversion == 1)
                     {
-                        parameter = new Variable(virtualCode.m_HALElements["rx_callback_t"], "Callback", parametersCount);
+                        parameter = new Variable((DataType)virtualCode.m_HALElements["rx_callback_t"], "Callback", parametersCount);
                     }
                     else
                     {
-                        parameter = new Variable(virtualCode.m_HALElements["rx_callback2_t"], "Callback", parametersCount);
+                        parameter = new Variable((DataType)virtualCode.m_HALElements["rx_callback2_t"], "Callback", parametersCount);
                     }
                     API.ParametersCollection.Add(parameter.Identifier, parameter);
                 }

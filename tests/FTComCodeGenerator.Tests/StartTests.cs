@@ -1,0 +1,28 @@
+namespace FTComCodeGenerator.Tests
+{
+    using System.IO;
+    using System.Linq;
+    using torneTec.FlexRayMM.AbstractGenerator.Interfaces;
+    using Xunit;
+
+    public class StartTests
+    {
+        [Fact]
+        public void HostRunWritesTheFourFilesAndReportsEach()
+        {
+            GeneratorRun run = GeneratorRun.Generate("frame_mode_minimal.json");
+
+            Assert.Equal(new[] { "Gateway_ftcl.c", "Gateway_ftcl.h", "Gateway_ftcl_api.c", "Gateway_ftcl_msg_api.c" }, run.Files.Keys.OrderBy(name => name, System.StringComparer.Ordinal));
+            Assert.Equal(4, run.Messages.Count(message => message.StartsWith("INFO_GENERATION_FLEXRAY_FILE_FINISHED")));
+            Assert.Contains("#include <dsftcom.h>", run.Files["Gateway_ftcl.h"]);
+        }
+
+        [Fact]
+        public void MissingProjectFileEndsWithAnErrorAndNoFiles()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ftcom-tests", "missing");
+            Assert.Throws<FileNotFoundException>(() => HostStubs.Program.Run("no-such-project.json", folder, (id, priority, sender, args) => { }));
+            Assert.False(Directory.Exists(Path.Combine(folder, "flexraycom")));
+        }
+    }
+}
