@@ -358,6 +358,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
                     // XCP response frame in XCP mode still gets commit even though pack and status
                     // are skipped.
                     VirtualFrameRelatedAPIBuilder.TXCreateCommitAPI(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
+                    // The commit API reads the Et enable variable, so the Et start/stop that creates it
+                    // belongs to the frame in both modes, as for the other types with a commit API.
+                    VirtualControlAPIBuilder.TXEtAllStartStop(m_VirtualCode, FrameCacheVariable);
                     VirtualFrameRelatedAPIBuilder.TXSwCodeSet(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
                     if (m_PDUMode == true)
                     {
@@ -366,9 +369,6 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
                         VirtualFrameRelatedAPIBuilder.TXFrameAutomaticUpdateEnable(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
                         VirtualFrameRelatedAPIBuilder.TXFrameUpdateBitSet(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
                         VirtualFrameRelatedAPIBuilder.TXFrameUpdateBitClear(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
-                        // For plain cyclic frames the Et start/stop API is tied to PDU mode.
-                        // Without PDU mode such a frame gets no Et start/stop at all.
-                        VirtualControlAPIBuilder.TXEtAllStartStop(m_VirtualCode, FrameCacheVariable);
                     }
                     break;
                 case EFrameTriggeringType.FTCom_Repetitive_EX_Status_EX:

@@ -18,6 +18,21 @@ namespace FTComCodeGenerator.Tests
         }
 
         [Fact]
+        public void FailedGenerationWritesNoFileAndNoFinishedMessage()
+        {
+            // The ECU of this project has no short name, which the generator needs for the file names.
+            string folder = Path.Combine(Path.GetTempPath(), "ftcom-tests", System.Guid.NewGuid().ToString("N"));
+            var messages = new System.Collections.Generic.List<object>();
+
+            IncompletedCodeGenerationException error = Assert.Throws<IncompletedCodeGenerationException>(() =>
+                HostStubs.Program.Run(GeneratorRun.SamplePath("frame_mode_ecu_without_short_name.json"), folder, (id, priority, sender, args) => messages.Add(id)));
+
+            Assert.IsType<System.ArgumentNullException>(error.InnerException);
+            Assert.False(Directory.Exists(folder));
+            Assert.Empty(messages);
+        }
+
+        [Fact]
         public void MissingProjectFileEndsWithAnErrorAndNoFiles()
         {
             string folder = Path.Combine(Path.GetTempPath(), "ftcom-tests", "missing");

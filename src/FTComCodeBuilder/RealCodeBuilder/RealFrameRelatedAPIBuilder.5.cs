@@ -433,8 +433,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                 addCodeLine("}", indentation--);
             }
 
-            // if TM handling code has been added we need one more data block which has to be 'closed' after the 'signal packing' loop below
-            if (FrameRelatedChecker.HasTransmissionModes(kMatrixData, accessorObj))
+            // if TM handling code has been added (only for a multiplexed frame) its else block is closed here
+            if (FrameRelatedChecker.HasTransmissionModes(kMatrixData, accessorObj) && accessorObj.KMatrixFrameIfc.Relations.IsParentOfKMatrixFrameMultiplexer.Children(relatedKMatrixFrame).Count() > 0)
             {
                 switch (frameTriggeringType)
                 {
