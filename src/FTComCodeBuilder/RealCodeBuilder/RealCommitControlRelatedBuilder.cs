@@ -177,7 +177,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                 
                 // Only the call is emitted here; its body comes from
                 // GenerateTXFrameRelatedFrameSWEnable.
-                frameCache.RelatedFrameSWEnable.GenerateCall(addCodeLine, indentation, null);
+                if (frameCache.RelatedFrameSWEnable != null)
+                {
+                    frameCache.RelatedFrameSWEnable.GenerateCall(addCodeLine, indentation, null);
+                }
             }
 
             foreach (LPDUVariable lpduCache in relatedLPDUCacheCollection)
@@ -205,7 +208,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                 line = frameCache + "." + ((HALdsftcomFrame)frameCache.DataType).SlotEnable.Identifier + " = 0;";
                 addCodeLine(line, indentation);
 
-                frameCache.RelatedFrameSWDisable.GenerateCall(addCodeLine, indentation, null);
+                if (frameCache.RelatedFrameSWDisable != null)
+                {
+                    frameCache.RelatedFrameSWDisable.GenerateCall(addCodeLine, indentation, null);
+                }
             }
 
             foreach (LPDUVariable lpduCache in relatedLPDUCacheCollection)
