@@ -678,8 +678,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                 }
 
                 // When commit manipulation is present, the event part opened an extra scope, and
-                // it is closed here.
-                if (IPDUCache.RelatedTXFrameCommitManipulationControlVariable != null)
+                // it is closed here; the XCP event part opens none.
+                if (IPDUCache.RelatedTXFrameCommitManipulationControlVariable != null && !(XCPMode && FrameRelatedChecker.IsXCPFrame(IPDUCache.RelatedFrame, accessorObj)))
                 {
                     addCodeLine("}", --indentation);
                 }
@@ -740,7 +740,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                               transmissionMode.ToString());
                         }
 
-                        if (IPDUCache.RelatedTXFrameCommitManipulationControlVariable != null)
+                        if (IPDUCache.RelatedTXFrameCommitManipulationControlVariable != null && !(XCPMode && FrameRelatedChecker.IsXCPFrame(IPDUCache.RelatedFrame, accessorObj)))
                         {
                             addCodeLine("}", --indentation);
                         }
@@ -1107,10 +1107,6 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                     EtTxCtrlVar, addCodeLine, ref indentation, XCPMode, false, accessorObj);
 
                 addCodeLine("}", --indentation);
-                if (IPDUCache.RelatedTXFrameCommitManipulationControlVariable != null)
-                {
-                    addCodeLine("}", --indentation);
-                }
             }
             else
             {
