@@ -123,9 +123,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                         codeLine += dataidarrid.ToString() + ";";
                         addCodeLine(codeLine, indentation);
                         dataidarrC++;
-                        // The check runs after the write and the increment, so it stops only after
-                        // 17 elements, indices 0 to 16, have been written.
-                        if (dataidarrC > 16)  // max length is 16
+                        if (dataidarrC >= 16)  // max length is 16
                             break;
                     }
                 }
