@@ -341,7 +341,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 
              // Same cycle filter as on the receive side, but using the transmit base cycle for
              // this task.
-             GeneratedCodeLine = "if ((" + CycleLo.Identifier + " - " + TimingAnalyzer.GetTXBCToCompare(ECULPDUObject, relatedTask, accessorObj) + ") % " +
+             GeneratedCodeLine = "if ((" + CycleLo.Identifier + " - " + TimingAnalyzer.GetTXBCToCompare(accessorObj.KMatrixLPDUIfc.Relations.IsParentOfKMatrixFrame.Children(ECULPDUObject).First(), relatedTask, accessorObj) + ") % " +
                                  Convert.ToUInt32(accessorObj.KMatrixLPDUIfc.Data.CycleRepetition.GetValue(ECULPDUObject).Value, Culture) + " == 0)";
             addCodeLine(GeneratedCodeLine, indentation);
             addCodeLine("{", indentation++);
@@ -1431,7 +1431,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                // The generated C tests (cycle - base cycle) % repetition == 0. For example, base 2
                // and repetition 4 select cycles 2, 6, 10 and so on. A repetition of 0 from the
                // data would emit a modulo by zero.
-               GeneratedCodeLine = "if ((" + CycleLo.Identifier + " - " + TimingAnalyzer.GetRXBCToCompare(ECULPDUObject, relatedTask, accessorObj) + ") % " +
+               GeneratedCodeLine = "if ((" + CycleLo.Identifier + " - " + TimingAnalyzer.GetRXBCToCompare(accessorObj.KMatrixLPDUIfc.Relations.IsParentOfKMatrixFrame.Children(ECULPDUObject).First(), relatedTask, accessorObj) + ") % " +
                                    Convert.ToUInt32(accessorObj.KMatrixLPDUIfc.Data.CycleRepetition.GetValue(ECULPDUObject).Value, Culture) + " == 0)";
                addCodeLine(GeneratedCodeLine, indentation);
                addCodeLine("{", indentation++);
