@@ -1693,7 +1693,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                                  addCodeLine(GeneratedCodeLine, indentation);
                                  nframeIndicator = frameVar.TwinFrame.RelatedRXFrameErrorStatusVariable;
                                  flags = frameVar.TwinFrame.Identifier + "." + ( (HALdsftcomFrame) frameVar.TwinFrame.DataType ).RxStatus.Identifier +
-                                         ".FrameRXStatus_reg  & 0x0000fff;";
+                                         ".FrameRXStatus_reg  & 0x0000ffff;";
                               }
                               else
                               {
@@ -1701,7 +1701,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                                                      EHALdsftcomRxFrameStatus.DSFTCOM_FRAME_EMPTY_SLOT + ";";
                                  addCodeLine(GeneratedCodeLine, indentation);
                                  nframeIndicator = frameVar.RelatedRXFrameErrorStatusVariable;
-                                 flags = frameVar.Identifier + "." + ( (HALdsftcomFrame) frameVar.DataType ).RxStatus.Identifier + ".FrameRXStatus_reg  & 0x0000fff;";
+                                 flags = frameVar.Identifier + "." + ( (HALdsftcomFrame) frameVar.DataType ).RxStatus.Identifier + ".FrameRXStatus_reg  & 0x0000ffff;";
                               }
                               if (nframeIndicator != null)
                               {
