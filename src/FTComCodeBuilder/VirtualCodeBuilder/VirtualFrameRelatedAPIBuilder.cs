@@ -404,8 +404,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 //add parameters
                 //2
                 DataType datatype = (DataType)virtualCode.HALElements["UInt32"];
-                // The low half is added before the high half. If the collection keeps insertion
-                // order, this order fixes the order of the generated parameters.
+                // The low half comes before the high half: the signature sorts parameters by
+                // order (0, 1, 2), as the callers pass low, high and the mode.
                 Variable variable1 = new Variable(datatype, "curr_cycle_lo_value", 0);
                 if (!frameApi.ParametersCollection.ContainsKey(variable1.Identifier))
                 {
@@ -414,14 +414,14 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 // This lookup repeats the UInt32 type already fetched above and yields the same
                 // entry.
                 datatype = (DataType)virtualCode.HALElements["UInt32"];
-                variable1 = new Variable(datatype, "curr_cycle_hi_value", 0);
+                variable1 = new Variable(datatype, "curr_cycle_hi_value", 1);
                 if (!frameApi.ParametersCollection.ContainsKey(variable1.Identifier))
                 {
                     frameApi.ParametersCollection.Add(variable1.Identifier, variable1);
                 }
                 //3
                 datatype = (DataType)virtualCode.HALElements["UInt32"];
-                Variable variable2 = new Variable(datatype, "transmission_mode", 0);
+                Variable variable2 = new Variable(datatype, "transmission_mode", 2);
                 if (!frameApi.ParametersCollection.ContainsKey(variable2.Identifier))
                 {
                     frameApi.ParametersCollection.Add(variable2.Identifier, variable2);

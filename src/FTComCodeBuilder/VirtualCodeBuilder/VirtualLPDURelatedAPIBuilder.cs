@@ -65,12 +65,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
         LPDURelatedAPI relatedLPDUConditionCheck = VirtualAPIBuilder.CreateLPDUAPI(virtualCode, (DataType)virtualCode.m_HALElements["UInt32"], "dsftcom_commit_condition_check_LPDU_", torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode.ELPDURelatedAPIType.InternalCommitConditionCheck, LPDUCacheVariable, 1, accessorObj);
         DataType tempType1 = (DataType)virtualCode.HALElements["UInt32"];
         // The current cycle value is passed as two UInt32 halves, low first and then high; the
-        // parameters are added in that order, so the lo/hi sequence in the C signature depends on
-        // it.
+        // signature sorts parameters by order, so the high half gets order 1 to follow the low.
         Variable tempVariable1 = new Variable(tempType1, "curr_cycle_lo_value", 0);
         relatedLPDUConditionCheck.ParametersCollection.Add(tempVariable1.Identifier, tempVariable1);
         tempType1 = (DataType)virtualCode.HALElements["UInt32"];
-        tempVariable1 = new Variable(tempType1, "curr_cycle_hi_value", 0);
+        tempVariable1 = new Variable(tempType1, "curr_cycle_hi_value", 1);
         relatedLPDUConditionCheck.ParametersCollection.Add(tempVariable1.Identifier, tempVariable1);
 
         // "Commit" has no initial value here, so the generated body must assign it before it is
