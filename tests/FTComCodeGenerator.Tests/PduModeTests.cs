@@ -1,0 +1,93 @@
+namespace FTComCodeGenerator.Tests
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Text.Json.Nodes;
+    using Xunit;
+
+    public class PduModeTests
+    {
+        [Fact]
+        public void PduModeBuildsLpduCachesPackAndCommitCheck()
+        {
+            GeneratorRun run = GeneratorRun.Generate("pdu_mode.json");
+
+            Assert.Equal(4, run.Files.Count);
+            Assert.Contains("dsftcomLPDU LPDUCache_10_0_1_out;", run.AllCode);
+            Assert.Contains("dsftcomLPDU LPDUCache_20_0_1_in;", run.AllCode);
+            string pack = run.Function("dsftcom_pack_LPDU_10_0_1");
+            Assert.Contains("memcpy( (UInt8*)((UInt8*)LPDUCache_10_0_1_out.data + 0), FrameCache_PduA_10_0_1_out.data, FrameCache_PduA_10_0_1_out.payload_length);", pack);
+            Assert.Contains("memcpy( (UInt8*)((UInt8*)LPDUCache_10_0_1_out.data + 3), FrameCache_PduB_10_0_1_out.data, FrameCache_PduB_10_0_1_out.payload_length);", pack);
+            Assert.Contains("DSFRAL_PACK_MESSAGE_TO_FRAME_CACHELE(LPDUCache_10_0_1_out.data, nData, 49, 1);", pack);
+            Assert.Contains("switch( FrameCache_PduB_10_0_1_out.transmission_mode_selector )", run.Function("dsftcom_commit_condition_check_LPDU_10_0_1"));
+            string task = run.Function("dsftcom_task_5ms");
+            Assert.Contains("nData = dsftcom_commit_condition_check_LPDU_10_0_1( curr_cycle_lo_value,  curr_cycle_hi_value );", task);
+            Assert.Contains("DSFRAL_COPY_FRAME_CACHE_TO_CNI_BUFFER( rtiflexrayconfigCtrlCC1, 0, LPDUCache_10_0_1_out.data", task);
+            Assert.Contains("memcpy( FrameCache_PduRx_20_0_1_in.data, (UInt8*)((UInt8*)LPDUCache_20_0_1_in.data + 0)", task);
+        }
+
+        [Theory]
+        [InlineData("dsftcom_commit_condition_check_LPDU_10_0_1", "( UInt32 curr_cycle_lo_value, UInt32 curr_cycle_hi_value )")]
+        [InlineData("dsftcom_IPDU_check_and_change_cyclic_timing_PduA_10_0_1", "( UInt32 curr_cycle_lo_value, UInt32 curr_cycle_hi_value, UInt32 transmission_mode )")]
+        public void CycleHalvesAreDeclaredInTheOrderTheCallersPass(string function, string parameters)
+        {
+            GeneratorRun run = GeneratorRun.Generate("pdu_mode.json");
+
+            Assert.Contains(function + parameters, run.Function(function));
+            Assert.Contains(function + "( curr_cycle_lo_value,  curr_cycle_hi_value", run.AllCode);
+        }
+
+        [Theory]
+        [InlineData("PDUPosition", 6, "+ 6), FrameCache_PduB_10_0_1_out.data, 2);", true)]
+        [InlineData("PDUUpdateBitPosition", -1, "+ 3), FrameCache_PduB_10_0_1_out.data, FrameCache_PduB_10_0_1_out.payload_length);", false)]
+        public void IpduIsCopiedToItsBytePositionUpToTheLpduEndWithItsUpdateBit(string attribute, int value, string copy, bool updateBit)
+        {
+            GeneratorRun run = GenerateVariant(project => Node(project, "kTimingB")["attributes"][attribute] = value);
+
+            string pack = run.Function("dsftcom_pack_LPDU_10_0_1");
+            Assert.Contains("memcpy( (UInt8*)((UInt8*)LPDUCache_10_0_1_out.data " + copy, pack);
+            Assert.Equal(updateBit, pack.Contains("nData = (UInt8)FrameCache_PduB_10_0_1_out.pdu_update;"));
+        }
+
+        [Fact]
+        public void InternallyReceivedIpduKeepsTheSixteenStatusBitsWhenItsSlotStaysEmpty()
+        {
+            // PduB is also received by the ECU itself; transmission modes give it a receive timing (mode 1) beside its send timing (mode 0).
+            GeneratorRun run = GenerateVariant(project =>
+            {
+                Node(project, "pduB")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
+                Node(project, "pduB")["relations"]["IsChildOfBusCfgCommunicationTask"] = new JsonArray("task");
+                Node(project, "lpduTx")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
+                Node(project, "inPort")["attributes"]["GenerateTRCPDUReceiveStatusVariables"] = true;
+                foreach (var timing in new[] { ("kPduA", 1, "FTCom_Cyclic"), ("kPduB", 1, "ST"), ("kPduB", 0, "FTCom_Status"), ("kPduRx", 1, "ST") })
+                {
+                    project["kMatrix"].AsArray().Add(JsonNode.Parse("{\"id\": \"tm" + timing.Item1 + timing.Item2 + "\", \"entity\": \"TransmissionModeDeclaration\", \"relations\": {\"IsChildOfKMatrixFrame\": [\"" + timing.Item1 + "\"]}}"));
+                    project["kMatrix"].AsArray().Add(JsonNode.Parse("{\"id\": \"tmt" + timing.Item1 + timing.Item2 + "\", \"entity\": \"TransmissionModeTiming\", \"attributes\": {\"TransmissionMode\": " + timing.Item2 +
+                        ", \"FrameTriggeringType\": \"" + timing.Item3 + "\"}, \"relations\": {\"IsChildOfKMatrixTransmissionModeDeclaration\": [\"tm" + timing.Item1 + timing.Item2 + "\"]}}"));
+                }
+            });
+
+            string task = run.Function("dsftcom_task_5ms");
+            Assert.Contains("memcpy( LPDUCache_10_0_1_in.data, LPDUCache_10_0_1_out.data, LPDUCache_10_0_1_in.payload_length);", task);
+            Assert.Contains("DsFtcomRxFrame_PduB_10_0_1_ErrorStatus = FrameCache_PduB_10_0_1_in.rx_status_ext.FrameRXStatus_reg  & 0x0000ffff;", task);
+            Assert.DoesNotContain("& 0x0000fff;", task);
+        }
+
+        /// <summary>Generates a copy of pdu_mode.json changed by the given action (GeneratorRun takes the copy's full path).</summary>
+        private static GeneratorRun GenerateVariant(Action<JsonNode> change)
+        {
+            JsonNode project = JsonNode.Parse(File.ReadAllText(GeneratorRun.SamplePath("pdu_mode.json")));
+            change(project);
+            string path = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N") + ".json");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, project.ToJsonString());
+            return GeneratorRun.Generate(path);
+        }
+
+        private static JsonNode Node(JsonNode project, string id)
+        {
+            return project["busCfg"].AsArray().Concat(project["kMatrix"].AsArray()).First(node => (string)node["id"] == id);
+        }
+    }
+}
