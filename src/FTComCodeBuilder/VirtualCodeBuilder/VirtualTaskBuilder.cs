@@ -708,7 +708,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                         }
 
                         // In FIBEX PLUS mode every sending task gets the high cycle value;
-                        // otherwise only tasks sending frames with a long-slot triggering type do.
+                        // otherwise only tasks sending frames with a long-slot triggering type, or
+                        // frames whose due time the task body checks (RealTaskAPIBuilder), do.
                         if (fibexPlusMode)
                         {
                             // add current cylce high for FIBEX PLUS mode
@@ -722,11 +723,14 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                         else
                         {
                             // otherwise add current cycle high only for tx frames with L,LL or LLL repetition
+                            // or with a cyclic due time (the types the task body reads it for)
                             if (!FTComTaskAPI.LocalVariablesCollection.ContainsKey("curr_cycle_hi_value"))
                             {
-                                FlexProducer.EFrameTriggeringType type = FrameRelatedChecker.GetFrameTriggeringType(
+                                FlexProducer.EFrameTriggeringType type = FrameRelatedChecker.GetFrameTriggeringType_WoT(
                                     m_VirtualCode.KMatrixData, frameVariable.RelatedFrame, frameVariable, FlexProducer.EFrameDirection.TX, accessorObj);
-                                if (type == FlexProducer.EFrameTriggeringType.LongSlot ||
+                                if (type == FlexProducer.EFrameTriggeringType.CYCLIC || type == FlexProducer.EFrameTriggeringType.MULTIPLEXED ||
+                                    type == FlexProducer.EFrameTriggeringType.CYCLIC_EVENT || type == FlexProducer.EFrameTriggeringType.CYCLIC_MULTIPLEXED ||
+                                    type == FlexProducer.EFrameTriggeringType.LongSlot ||
                                     type == FlexProducer.EFrameTriggeringType.LongSlotEven ||
                                     type == FlexProducer.EFrameTriggeringType.LongSlotEvenProcessed ||
                                     type == FlexProducer.EFrameTriggeringType.LongSlotOddProcessed)
