@@ -151,10 +151,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
                     // FlushCode writes all created files out. The finished messages are sent only
                     // after it returns.
                     m_CodeFileCreator.FlushCode();                    
-                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl.c");
-                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl_msg_api.c");
-                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl_api.c");
-                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl.h");
+                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl" + CommonDMChecker.GetConfigIdAsVariablePostfix(m_busCfgData) + ".c");
+                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl_msg_api" + CommonDMChecker.GetConfigIdAsVariablePostfix(m_busCfgData) + ".c");
+                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl_api" + CommonDMChecker.GetConfigIdAsVariablePostfix(m_busCfgData) + ".c");
+                    sendMessage(MessageIDList.INFO_GENERATION_FLEXRAY_FILE_FINISHED, MessagePriority.Info, this, filePath + "_ftcl" + CommonDMChecker.GetConfigIdAsVariablePostfix(m_busCfgData) + ".h");
                 }
                 catch (IncompletedCodeGenerationException e)
                 {
