@@ -1164,9 +1164,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
             IList<IObjectBase> resultList = new List<IObjectBase>();
 
             IEnumerable<IObjectBase> abstractPorts;
-            // For received frames the output ports are searched and for transmitted frames the
-            // input ports, which is the opposite side of the frame's own direction.
-            if (frameDirection == EFrameDirection.Receive)
+            // For transmitted frames the output ports are searched and for received frames the
+            // input ports, the side of the frame's own direction.
+            if (frameDirection != EFrameDirection.Receive)
             {
                 abstractPorts = accessorObj.BusCfgFrameIfc.Relations.IsChildOfBusCfgOutPort.Children(hilPDU);
             }
