@@ -641,13 +641,14 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
             }
 
             // A zero value, whether no timing matched or the configured value was zero, triggers
-            // the fallback: cluster cycle divided by 1000, times the frame's cycle repetition.
-            // Example: a GdCycle of 5000 and a repetition of 4 give 5 * 4 = 20.
+            // the fallback: the cluster cycle in seconds (GdCycle / 1000000) times the frame's
+            // cycle repetition, in seconds like the timing's value. Example: a GdCycle of 5000
+            // and a repetition of 4 give 0.005 * 4 = 0.02.
             if (repetitionTimeRange == 0)
             {
                 // calculate
                 IObjectBase ecuCluster = accessorObj.BusCfgClusterIfc.TopNodes.First();
-                double gdCycle = accessorObj.BusCfgClusterIfc.Data.GdCycle.GetValue(ecuCluster).Value / 1000;
+                double gdCycle = accessorObj.BusCfgClusterIfc.Data.GdCycle.GetValue(ecuCluster).Value / 1000000;
                 repetitionTimeRange = gdCycle * Convert.ToUInt32(accessorObj.KMatrixFrameIfc.Data.CycleRepetition.GetValue(ecuFrame).Value, culture);
             }
 

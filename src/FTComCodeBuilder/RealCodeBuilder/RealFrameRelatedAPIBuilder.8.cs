@@ -300,7 +300,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         /// <summary>
         /// Function used to generate the TM specific cyclic counter code per signal instance.
         /// </summary>
-        /// <param name="gdCycle">gdCycle in µs</param>
+        /// <param name="gdCycle">gdCycle in ms</param>
         private static void GenerateTMSpecificDynamicCyclicCountersPart(FrameVariable IPDUCache,
                                                                     Variable CycleLo, Variable CycleHi,
                                                                     AddCodeLine addCodeLine, int indentation,
@@ -311,11 +311,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             string lineString;
             IFormatProvider provider = CultureInfo.GetCultureInfo("en-US");
 
-            // The repeating time is returned in milliseconds and multiplied by 1000 so that it is
-            // in µs, the same unit as gdCycle.
+            // The repeating time is returned in seconds and multiplied by 1000 so that it is in
+            // ms, the same unit as gdCycle.
             double tmpRepeatingCycle = FrameRelatedChecker.GetFrameRepeatingTimeRange(UserDefinedTM, ECUFrame, accessorObj) * 1000; //[ms]
             // The offset is a number of bus cycles. For example, a 20 ms repetition with a gdCycle
-            // of 5000 µs gives 20000 / 5000 = 4 cycles. Convert.ToUInt32 rounds a fractional
+            // of 5 ms gives 20 / 5 = 4 cycles. Convert.ToUInt32 rounds a fractional
             // quotient to the nearest integer instead of truncating it.
             uint timingOffset = Convert.ToUInt32(tmpRepeatingCycle / gdCycle, provider);
 
