@@ -1105,8 +1105,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
             IObjectBase configFrame = frameCache.RelatedFrame;
 
             // Element 0 holds the channel 1 code and element 1 the channel 2 code; a code that is
-            // not set stays 0.
-            int[] switchCode = new int[2];
+            // not set stays -1, which the callers read as "no default".
+            int[] switchCode = { -1, -1 };
             // Channel 1 prefers the cyclic default and falls back to the event default.
             if (accessorObj.BusCfgFrameIfc.Data.DefaultCyclicSwitchCode.GetValue(configFrame).HasValue)
             {

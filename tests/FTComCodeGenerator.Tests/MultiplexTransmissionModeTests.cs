@@ -44,6 +44,7 @@ namespace FTComCodeGenerator.Tests
         [InlineData(1L, 2L, new[] { 1, 2 })]
         [InlineData(null, 2L, new[] { 2, 2 })]
         [InlineData(1L, null, new[] { 1, 1 })]
+        [InlineData(null, null, new[] { -1, -1 })]
         public void DefaultSwitchCodesPreferCyclicOnTheFirstAndEventOnTheSecondChannel(object cyclic, object eventCode, int[] expected)
         {
             Project project = new Project();
