@@ -1,7 +1,5 @@
 namespace FTComCodeGenerator.Tests
 {
-    using System;
-    using System.IO;
     using System.Linq;
     using System.Text.Json.Nodes;
     using System.Text.RegularExpressions;
@@ -38,7 +36,7 @@ namespace FTComCodeGenerator.Tests
         [InlineData(17, 16)]
         public void DataIdsAreWrittenUpToSixteen(int given, int written)
         {
-            GeneratorRun run = Generate(project => Node(project, "kE2eDescTx")["attributes"]["DataIDs"] = new JsonArray(Enumerable.Range(0, given).Select(id => (JsonNode)(100 + id)).ToArray()));
+            GeneratorRun run = GeneratorRun.GenerateChanged(Sample, project => GeneratorRun.Node(project, "kE2eDescTx")["attributes"]["DataIDs"] = new JsonArray(Enumerable.Range(0, given).Select(id => (JsonNode)(100 + id)).ToArray()));
 
             string[] writes = Regex.Matches(run.Function("dsftcom_tx_crc_signal_group_init_10_0_1"), @"data_id_array\[\d+\] = \d+;").Select(write => write.Value).ToArray();
             Assert.Equal(written, writes.Length);
@@ -49,7 +47,7 @@ namespace FTComCodeGenerator.Tests
         [Fact]
         public void StartBitsGoInBitOrderWithTheirLengths()
         {
-            GeneratorRun run = Generate(project => Node(project, "kSiCrcTx")["attributes"]["BitPosition"] = 56);
+            GeneratorRun run = GeneratorRun.GenerateChanged(Sample, project => GeneratorRun.Node(project, "kSiCrcTx")["attributes"]["BitPosition"] = 56);
 
             string task = run.Function("dsftcom_task_5ms");
             Assert.Contains("UInt32 CRCpCsBitPos[2] = { 8, 56 };", task);
@@ -59,10 +57,10 @@ namespace FTComCodeGenerator.Tests
         [Fact]
         public void WithoutFlaggedInstancesDsftcomCrcGetsNoTables()
         {
-            GeneratorRun run = Generate(project =>
+            GeneratorRun run = GeneratorRun.GenerateChanged(Sample, project =>
             {
-                Node(project, "siCrcTx")["attributes"]["IsUsedForTXCRCCalculation"] = false;
-                Node(project, "siCounterTx")["attributes"]["IsUsedForTXCRCCalculation"] = false;
+                GeneratorRun.Node(project, "siCrcTx")["attributes"]["IsUsedForTXCRCCalculation"] = false;
+                GeneratorRun.Node(project, "siCounterTx")["attributes"]["IsUsedForTXCRCCalculation"] = false;
             });
 
             Assert.Contains("dsftcom_crc( 0, &CRCFrameData, FrameCRCType, NULL, NULL, 0 );", run.Function("dsftcom_task_5ms"));
@@ -72,29 +70,12 @@ namespace FTComCodeGenerator.Tests
         [Fact]
         public void DisabledCrcKeepsItsApisWithoutSignalGroups()
         {
-            GeneratorRun run = Generate(project => Node(project, "frameTx")["attributes"]["TXCRCCalculationEnabled"] = false);
+            GeneratorRun run = GeneratorRun.GenerateChanged(Sample, project => GeneratorRun.Node(project, "frameTx")["attributes"]["TXCRCCalculationEnabled"] = false);
 
             Assert.Contains("FrameCache_10_0_1_out.crc_enable = 0;", run.Function("dsftcom_reset"));
             Assert.Contains(" dsftcom_tx_crc_enable_10_0_1(", run.AllCode);
             Assert.DoesNotContain("dsftcom_tx_crc_signal_group_init_10_0_1", run.AllCode);
             Assert.Contains("CRCFrameData.num_crc_signal_groups = 0;", run.Function("dsftcom_task_5ms"));
-        }
-
-        /// <summary>Generates a changed copy of the sample (an absolute path passes through GeneratorRun.SamplePath).</summary>
-        private static GeneratorRun Generate(Action<JsonNode> change)
-        {
-            JsonNode project = JsonNode.Parse(File.ReadAllText(GeneratorRun.SamplePath(Sample)));
-            change(project);
-            string folder = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, Sample);
-            File.WriteAllText(path, project.ToJsonString());
-            return GeneratorRun.Generate(path);
-        }
-
-        private static JsonNode Node(JsonNode project, string id)
-        {
-            return project["busCfg"].AsArray().Concat(project["kMatrix"].AsArray()).Single(node => (string)node["id"] == id);
         }
     }
 }

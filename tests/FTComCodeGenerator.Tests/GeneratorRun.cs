@@ -7,6 +7,7 @@ namespace FTComCodeGenerator.Tests
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Text.Json.Nodes;
     using HostStubs;
 
     /// <summary>Runs the generator on a sample project the way the host does and collects what it writes.</summary>
@@ -29,14 +30,20 @@ namespace FTComCodeGenerator.Tests
         /// <summary>Generates the sample's code into a fresh folder; the project file's parameters can be overridden.</summary>
         public static GeneratorRun Generate(string sample, IDictionary<string, object> parameters = null)
         {
-            GeneratorRun run = new GeneratorRun();
-            run.OutputFolder = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N"));
-            string project = SamplePath(sample);
             if (parameters != null)
             {
-                project = WithParameters(project, parameters, run.OutputFolder);
+                return GenerateChanged(sample, project =>
+                {
+                    JsonNode values = project["parameters"] ?? (project["parameters"] = new JsonObject());
+                    foreach (KeyValuePair<string, object> parameter in parameters)
+                    {
+                        values[parameter.Key] = JsonValue.Create(parameter.Value);
+                    }
+                });
             }
-            Program.Run(project, run.OutputFolder, (id, priority, sender, args) => run.Messages.Add(id + " " + string.Join(" ", args)));
+            GeneratorRun run = new GeneratorRun();
+            run.OutputFolder = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N"));
+            Program.Run(SamplePath(sample), run.OutputFolder, (id, priority, sender, args) => run.Messages.Add(id + " " + string.Join(" ", args)));
             string codeFolder = Path.Combine(run.OutputFolder, "flexraycom");
             if (Directory.Exists(codeFolder))
             {
@@ -48,18 +55,21 @@ namespace FTComCodeGenerator.Tests
             return run;
         }
 
-        private static string WithParameters(string project, IDictionary<string, object> parameters, string folder)
+        /// <summary>Generates a copy of the sample that the action changed (the copy's full path passes through SamplePath).</summary>
+        public static GeneratorRun GenerateChanged(string sample, Action<JsonNode> change)
         {
-            var document = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(project));
-            var values = document["parameters"] ?? (document["parameters"] = new System.Text.Json.Nodes.JsonObject());
-            foreach (KeyValuePair<string, object> parameter in parameters)
-            {
-                values[parameter.Key] = System.Text.Json.Nodes.JsonValue.Create(parameter.Value);
-            }
-            Directory.CreateDirectory(folder);
-            string path = Path.Combine(folder, Path.GetFileName(project));
-            File.WriteAllText(path, document.ToJsonString());
-            return path;
+            JsonNode project = JsonNode.Parse(File.ReadAllText(SamplePath(sample)));
+            change(project);
+            string path = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N") + ".json");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, project.ToJsonString());
+            return Generate(path);
+        }
+
+        /// <summary>The node with this id in a project file read by GenerateChanged.</summary>
+        public static JsonNode Node(JsonNode project, string id)
+        {
+            return project["busCfg"].AsArray().Concat(project["kMatrix"].AsArray()).Single(node => (string)node["id"] == id);
         }
 
         /// <summary>All four files in one text.</summary>

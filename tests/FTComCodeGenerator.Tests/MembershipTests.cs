@@ -1,9 +1,5 @@
 namespace FTComCodeGenerator.Tests
 {
-    using System;
-    using System.IO;
-    using System.Linq;
-    using System.Text.Json.Nodes;
     using Xunit;
 
     public class MembershipTests
@@ -31,7 +27,7 @@ namespace FTComCodeGenerator.Tests
         [Fact]
         public void OnOneChannelTheMembershipCallsTheSlotApisWithoutChannelPostfix()
         {
-            GeneratorRun run = GenerateWith((busCfg, kMatrix) => kMatrix.Remove(Node(kMatrix, "kChannelB")));
+            GeneratorRun run = GeneratorRun.GenerateChanged("memberships.json", project => project["kMatrix"].AsArray().Remove(GeneratorRun.Node(project, "kChannelB")));
 
             string start2 = run.Function("dsftcom_start_buff_ms_2");
             Assert.Contains("hardwareEnableStatus = dsfrchi_tx_slot_enable_30();", start2);
@@ -43,10 +39,10 @@ namespace FTComCodeGenerator.Tests
         [Fact]
         public void MembershipZeroGetsNoMembershipApis()
         {
-            GeneratorRun run = GenerateWith((busCfg, kMatrix) =>
+            GeneratorRun run = GeneratorRun.GenerateChanged("memberships.json", project =>
             {
-                Node(busCfg, "outPort1")["attributes"]["CCMembership"] = 0;
-                Node(busCfg, "inPort")["attributes"]["CCMembership"] = 0;
+                GeneratorRun.Node(project, "outPort1")["attributes"]["CCMembership"] = 0;
+                GeneratorRun.Node(project, "inPort")["attributes"]["CCMembership"] = 0;
             });
 
             Assert.DoesNotContain("_ms_0", run.AllCode);
@@ -54,21 +50,6 @@ namespace FTComCodeGenerator.Tests
             Assert.DoesNotContain("dsftcom_ms_slot_10_", run.AllCode);
             Assert.DoesNotContain("buff_ms", run.Function("dsftcom_ecu_tx_start_Body"));
             Assert.Contains("dsftcomMSStatus dsftcom_start_buff_ms_2( void )", run.AllCode);
-        }
-
-        private static GeneratorRun GenerateWith(Action<JsonArray, JsonArray> change)
-        {
-            JsonNode project = JsonNode.Parse(File.ReadAllText(GeneratorRun.SamplePath("memberships.json")));
-            change(project["busCfg"].AsArray(), project["kMatrix"].AsArray());
-            string path = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N") + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, project.ToJsonString());
-            return GeneratorRun.Generate(path);
-        }
-
-        private static JsonNode Node(JsonArray nodes, string id)
-        {
-            return nodes.First(node => (string)node["id"] == id);
         }
     }
 }

@@ -1,8 +1,5 @@
 namespace FTComCodeGenerator.Tests
 {
-    using System;
-    using System.IO;
-    using System.Linq;
     using System.Text.Json.Nodes;
     using Xunit;
 
@@ -43,7 +40,7 @@ namespace FTComCodeGenerator.Tests
         [InlineData("PDUUpdateBitPosition", -1, "+ 3), FrameCache_PduB_10_0_1_out.data, FrameCache_PduB_10_0_1_out.payload_length);", false)]
         public void IpduIsCopiedToItsBytePositionUpToTheLpduEndWithItsUpdateBit(string attribute, int value, string copy, bool updateBit)
         {
-            GeneratorRun run = GenerateVariant(project => Node(project, "kTimingB")["attributes"][attribute] = value);
+            GeneratorRun run = GeneratorRun.GenerateChanged("pdu_mode.json", project => GeneratorRun.Node(project, "kTimingB")["attributes"][attribute] = value);
 
             string pack = run.Function("dsftcom_pack_LPDU_10_0_1");
             Assert.Contains("memcpy( (UInt8*)((UInt8*)LPDUCache_10_0_1_out.data " + copy, pack);
@@ -54,12 +51,12 @@ namespace FTComCodeGenerator.Tests
         public void InternallyReceivedIpduKeepsTheSixteenStatusBitsWhenItsSlotStaysEmpty()
         {
             // PduB is also received by the ECU itself; transmission modes give it a receive timing (mode 1) beside its send timing (mode 0).
-            GeneratorRun run = GenerateVariant(project =>
+            GeneratorRun run = GeneratorRun.GenerateChanged("pdu_mode.json", project =>
             {
-                Node(project, "pduB")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
-                Node(project, "pduB")["relations"]["IsChildOfBusCfgCommunicationTask"] = new JsonArray("task");
-                Node(project, "lpduTx")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
-                Node(project, "inPort")["attributes"]["GenerateTRCPDUReceiveStatusVariables"] = true;
+                GeneratorRun.Node(project, "pduB")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
+                GeneratorRun.Node(project, "pduB")["relations"]["IsChildOfBusCfgCommunicationTask"] = new JsonArray("task");
+                GeneratorRun.Node(project, "lpduTx")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
+                GeneratorRun.Node(project, "inPort")["attributes"]["GenerateTRCPDUReceiveStatusVariables"] = true;
                 foreach (var timing in new[] { ("kPduA", 1, "FTCom_Cyclic"), ("kPduB", 1, "ST"), ("kPduB", 0, "FTCom_Status"), ("kPduRx", 1, "ST") })
                 {
                     project["kMatrix"].AsArray().Add(JsonNode.Parse("{\"id\": \"tm" + timing.Item1 + timing.Item2 + "\", \"entity\": \"TransmissionModeDeclaration\", \"relations\": {\"IsChildOfKMatrixFrame\": [\"" + timing.Item1 + "\"]}}"));
@@ -72,22 +69,6 @@ namespace FTComCodeGenerator.Tests
             Assert.Contains("memcpy( LPDUCache_10_0_1_in.data, LPDUCache_10_0_1_out.data, LPDUCache_10_0_1_in.payload_length);", task);
             Assert.Contains("DsFtcomRxFrame_PduB_10_0_1_ErrorStatus = FrameCache_PduB_10_0_1_in.rx_status_ext.FrameRXStatus_reg  & 0x0000ffff;", task);
             Assert.DoesNotContain("& 0x0000fff;", task);
-        }
-
-        /// <summary>Generates a copy of pdu_mode.json changed by the given action (GeneratorRun takes the copy's full path).</summary>
-        private static GeneratorRun GenerateVariant(Action<JsonNode> change)
-        {
-            JsonNode project = JsonNode.Parse(File.ReadAllText(GeneratorRun.SamplePath("pdu_mode.json")));
-            change(project);
-            string path = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N") + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, project.ToJsonString());
-            return GeneratorRun.Generate(path);
-        }
-
-        private static JsonNode Node(JsonNode project, string id)
-        {
-            return project["busCfg"].AsArray().Concat(project["kMatrix"].AsArray()).First(node => (string)node["id"] == id);
         }
     }
 }

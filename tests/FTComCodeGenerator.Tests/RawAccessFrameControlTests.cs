@@ -1,7 +1,5 @@
 namespace FTComCodeGenerator.Tests
 {
-    using System;
-    using System.IO;
     using Xunit;
 
     public class RawAccessFrameControlTests
@@ -51,22 +49,11 @@ namespace FTComCodeGenerator.Tests
         [Fact]
         public void SlotApisWithoutFrameSwitchApisCallNoFrameApi()
         {
-            GeneratorRun run = GeneratorRun.Generate(WithTxFrameAttributes("\"IsSWDisableable\": false, \"IsHWDisableable\": true"));
+            GeneratorRun run = GeneratorRun.GenerateChanged(Sample, project => GeneratorRun.Node(project, "frameTx")["attributes"]["IsSWDisableable"] = false);
 
             Assert.Equal("void dsftcom_tx_slot_disable_10( void )\n{\n\tFrameCache_10_0_1_out.slot_enable = 0;\n}", run.Function("dsftcom_tx_slot_disable_10"));
             Assert.Equal("void dsftcom_tx_slot_enable_10( void )\n{\n\tFrameCache_10_0_1_out.slot_enable = 1;\n}", run.Function("dsftcom_tx_slot_enable_10"));
             Assert.DoesNotContain("dsftcom_tx_frame_enable_", run.AllCode);
-        }
-
-        private static string WithTxFrameAttributes(string attributes)
-        {
-            string project = File.ReadAllText(GeneratorRun.SamplePath(Sample));
-            string sampleFlags = "\"IsSWDisableable\": true, \"IsHWDisableable\": true";
-            Assert.Contains(sampleFlags, project);
-            string path = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N") + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, project.Replace(sampleFlags, attributes));
-            return path;
         }
     }
 }
