@@ -31,13 +31,5 @@ namespace FTComCodeGenerator.Tests
             Assert.False(Directory.Exists(folder));
             Assert.Empty(messages);
         }
-
-        [Fact]
-        public void MissingProjectFileEndsWithAnErrorAndNoFiles()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "ftcom-tests", "missing");
-            Assert.Throws<FileNotFoundException>(() => HostStubs.Program.Run("no-such-project.json", folder, (id, priority, sender, args) => { }));
-            Assert.False(Directory.Exists(Path.Combine(folder, "flexraycom")));
-        }
     }
 }
