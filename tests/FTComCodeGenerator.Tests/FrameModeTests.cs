@@ -1,7 +1,6 @@
 namespace FTComCodeGenerator.Tests
 {
     using System.Linq;
-    using System.Text.Json;
     using HostStubs;
     using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
     using torneTec.FlexRayMM.FTComCodeGenerator;
@@ -83,10 +82,10 @@ namespace FTComCodeGenerator.Tests
         [InlineData("AUTOSAR", "4.0", "Monotone", "Big", 19u, 8u, 19u)]
         public void StartBitIsCorrectedByFormatBitCountingAndByteOrder(string format, string version, string policy, string endianess, uint position, uint length, uint expected)
         {
-            BusGraph graph = Graph("{\"kMatrix\": [{\"id\": \"root\", \"entity\": \"Root\", \"attributes\": {\"ECUNetworkFileFormat\": \"" + format + "\", \"ECUNetworkFileVersion\": \"" + version + "\"}},"
+            BusGraph graph = GeneratorRun.Graph("{\"kMatrix\": [{\"id\": \"root\", \"entity\": \"Root\", \"attributes\": {\"ECUNetworkFileFormat\": \"" + format + "\", \"ECUNetworkFileVersion\": \"" + version + "\"}},"
                 + "{\"id\": \"cluster\", \"entity\": \"Cluster\", \"attributes\": {\"BitCountingPolicy\": \"" + policy + "\"}}]}");
 
-            RealFrameRelatedAPIBuilder.CorrectStartBitPosition(graph.KMatrixData, ref position, length, (EEndianessType)System.Enum.Parse(typeof(EEndianessType), endianess), Accessors(graph));
+            RealFrameRelatedAPIBuilder.CorrectStartBitPosition(graph.KMatrixData, ref position, length, (EEndianessType)System.Enum.Parse(typeof(EEndianessType), endianess), GeneratorRun.Accessors(graph));
 
             Assert.Equal(expected, position);
         }
@@ -99,42 +98,20 @@ namespace FTComCodeGenerator.Tests
         public void TriggeringTypeComesFromTransmissionModeOneThenZeroElseFromTheFrame(string timings, string expected)
         {
             string declaration = timings.Length == 0 ? "" : ", {\"id\": \"tm\", \"entity\": \"TransmissionModeDeclaration\", \"relations\": {\"IsParentOfKMatrixTransmissionModeTiming\": " + timings + "}}";
-            BusGraph graph = Graph("{\"busCfg\": [{\"id\": \"frame\", \"entity\": \"Frame\", \"relations\": {\"ECUFrameRef\": [\"kFrame\"]}}],"
+            BusGraph graph = GeneratorRun.Graph("{\"busCfg\": [{\"id\": \"frame\", \"entity\": \"Frame\", \"relations\": {\"ECUFrameRef\": [\"kFrame\"]}}],"
                 + "\"kMatrix\": [{\"id\": \"kFrame\", \"entity\": \"Frame\", \"attributes\": {\"FrameTriggeringType\": \"CYCLIC\"}, \"relations\": {\"IsChildOfKMatrixLPDU\": [\"lpdu\"]"
                 + (timings.Length == 0 ? "" : ", \"IsParentOfKMatrixTransmissionModeDeclaration\": [\"tm\"]") + "}},"
                 + "{\"id\": \"lpdu\", \"entity\": \"LPDU\", \"attributes\": {\"IsDynamicFlexRayFrame\": false}},"
                 + "{\"id\": \"m0\", \"entity\": \"TransmissionModeTiming\", \"attributes\": {\"TransmissionMode\": 0, \"FrameTriggeringType\": \"FTCom_Cyclic\"}},"
                 + "{\"id\": \"m1\", \"entity\": \"TransmissionModeTiming\", \"attributes\": {\"TransmissionMode\": 1, \"FrameTriggeringType\": \"FTCom_Status\"}},"
                 + "{\"id\": \"other\", \"entity\": \"TransmissionModeTiming\", \"attributes\": {\"TransmissionMode\": 2, \"FrameTriggeringType\": \"ST\"}}" + declaration + "]}");
-            BDASAccessors accessors = Accessors(graph);
+            BDASAccessors accessors = GeneratorRun.Accessors(graph);
             IObjectBase frame = graph.BusCfgData.Entities.Frame.TopNodes.First();
             IObjectBase kFrame = graph.KMatrixData.Entities.Frame.TopNodes.First();
 
             EFrameTriggeringType type = FrameRelatedChecker.GetFrameTriggeringType(graph.KMatrixData, kFrame, new FrameVariable(null, "FrameCache", 0, frame, accessors), EFrameDirection.TX, accessors);
 
             Assert.Equal(expected, type.ToString());
-        }
-
-        internal static BusGraph Graph(string json)
-        {
-            using (JsonDocument document = JsonDocument.Parse(json))
-            {
-                return ProjectFile.Read(document.RootElement).Graph;
-            }
-        }
-
-        /// <summary>The accessors need a matrix root and cluster; a graph without them gets empty ones.</summary>
-        internal static BDASAccessors Accessors(BusGraph graph)
-        {
-            if (!graph.KMatrixData.Entities.Root.TopNodes.Any())
-            {
-                graph.AddNode("KMatrix", "Root", "root");
-            }
-            if (!graph.KMatrixData.Entities.Cluster.TopNodes.Any())
-            {
-                graph.AddNode("KMatrix", "Cluster", "cluster");
-            }
-            return new BDASAccessors(graph.BusCfgData, graph.KMatrixData);
         }
     }
 }

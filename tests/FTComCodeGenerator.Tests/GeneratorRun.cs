@@ -8,14 +8,15 @@ namespace FTComCodeGenerator.Tests
     using System.IO;
     using System.Linq;
     using System.Text.Json.Nodes;
+    using System.Text.Json;
     using HostStubs;
+    using torneTec.FlexRayMM.FTComCodeGenerator;
 
     /// <summary>Runs the generator on a sample project the way the host does and collects what it writes.</summary>
     internal sealed class GeneratorRun
     {
         public readonly List<string> Messages = new List<string>();
         public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
-        public string OutputFolder { get; private set; }
 
         public static string SamplePath(string sample)
         {
@@ -42,9 +43,9 @@ namespace FTComCodeGenerator.Tests
                 });
             }
             GeneratorRun run = new GeneratorRun();
-            run.OutputFolder = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N"));
-            Program.Run(SamplePath(sample), run.OutputFolder, (id, priority, sender, args) => run.Messages.Add(id + " " + string.Join(" ", args)));
-            string codeFolder = Path.Combine(run.OutputFolder, "flexraycom");
+            string outputFolder = Path.Combine(Path.GetTempPath(), "ftcom-tests", Guid.NewGuid().ToString("N"));
+            Program.Run(SamplePath(sample), outputFolder, (id, priority, sender, args) => run.Messages.Add(id + " " + string.Join(" ", args)));
+            string codeFolder = Path.Combine(outputFolder, "flexraycom");
             if (Directory.Exists(codeFolder))
             {
                 foreach (string file in Directory.GetFiles(codeFolder))
@@ -70,6 +71,28 @@ namespace FTComCodeGenerator.Tests
         public static JsonNode Node(JsonNode project, string id)
         {
             return project["busCfg"].AsArray().Concat(project["kMatrix"].AsArray()).Single(node => (string)node["id"] == id);
+        }
+
+        public static BusGraph Graph(string json)
+        {
+            using (JsonDocument document = JsonDocument.Parse(json))
+            {
+                return ProjectFile.Read(document.RootElement).Graph;
+            }
+        }
+
+        /// <summary>The accessors need a matrix root and cluster; a graph without them gets empty ones.</summary>
+        public static BDASAccessors Accessors(BusGraph graph)
+        {
+            if (!graph.KMatrixData.Entities.Root.TopNodes.Any())
+            {
+                graph.AddNode("KMatrix", "Root", "root");
+            }
+            if (!graph.KMatrixData.Entities.Cluster.TopNodes.Any())
+            {
+                graph.AddNode("KMatrix", "Cluster", "cluster");
+            }
+            return new BDASAccessors(graph.BusCfgData, graph.KMatrixData);
         }
 
         /// <summary>All four files in one text.</summary>

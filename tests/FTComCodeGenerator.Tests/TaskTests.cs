@@ -1,8 +1,6 @@
 namespace FTComCodeGenerator.Tests
 {
     using System.Linq;
-    using System.Text.Json;
-    using HostStubs;
     using torneTec.FlexRayMM.FTComCodeGenerator;
     using torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder;
     using TorneTec.Hbc.Data;
@@ -98,11 +96,7 @@ namespace FTComCodeGenerator.Tests
                 string project = "{\"busCfg\": [" + tasks + "], \"kMatrix\": [{\"id\": \"root\", \"entity\": \"Root\"}, {\"id\": \"cluster\", \"entity\": \"Cluster\"}, " +
                     "{\"id\": \"frame\", \"entity\": \"Frame\", \"attributes\": " +
                     "{\"BaseCycle\": " + frameBC + ", \"CycleRepetition\": " + frameCR + ", \"Offset\": " + frameOffset + "}}]}";
-                using (JsonDocument document = JsonDocument.Parse(project))
-                {
-                    BusGraph graph = ProjectFile.Read(document.RootElement).Graph;
-                    Accessors = new BDASAccessors(graph.BusCfgData, graph.KMatrixData);
-                }
+                Accessors = GeneratorRun.Accessors(GeneratorRun.Graph(project));
                 Frame = Accessors.KMatrixFrameIfc.TopNodes.First();
                 Task = Accessors.BusCfgCommunicationTaskIfc.TopNodes.First();
             }
