@@ -1,6 +1,7 @@
 namespace FTComCodeGenerator.Tests
 {
     using System.Linq;
+    using System.Text.Json.Nodes;
     using Xunit;
 
     public class XcpTests
@@ -26,6 +27,33 @@ namespace FTComCodeGenerator.Tests
             string init = run.Function("dsftcom_init");
             Assert.Contains("FrameCache_30_0_1_out.xcp_tx_callback = NULL;", init);
             Assert.Contains("FrameCache_40_0_1_in.xcp_p2p_handle = 0xFFFF;", init);
+        }
+
+        [Fact]
+        public void CyclicXcpTxFrameIsSentInsideItsCyclicEnableBlockWithBalancedBraces()
+        {
+            GeneratorRun run = GeneratorRun.GenerateChanged("xcp.json", project =>
+            {
+                JsonNode frame = GeneratorRun.Node(project, "kFrameXcpTx")["attributes"];
+                frame["FrameTriggeringType"] = "CYCLIC";
+                frame["RepeatingTimeRange"] = 0.01;
+                GeneratorRun.Node(project, "kTimingXcpTx")["attributes"]["FrameTriggeringType"] = "FTCom_Status";
+            });
+            string code = run.Files["Gateway_ftcl.c"];
+            Assert.Equal(code.Count(c => c == '{'), code.Count(c => c == '}'));
+
+            // The cyclic-enable block runs from its condition to the brace that brings the depth back.
+            string task = run.Function("dsftcom_task_5ms");
+            int start = task.IndexOf("if ( dsftcom_cyc_tx_enable == 1 )"), end = task.IndexOf('{', start), depth = 0;
+            do
+            {
+                depth += task[end] == '{' ? 1 : task[end] == '}' ? -1 : 0;
+                end++;
+            }
+            while (depth > 0);
+            string block = task.Substring(start, end - start);
+            Assert.Contains("FrameCache_30_0_1_out.xcp_tx_callback2(", block);
+            Assert.Contains("DSFRAL_COPY_DYN_FRAME_CACHE_TO_CNI_BUFFER( rtiflexrayconfigCtrlCC1, 1, FrameCache_30_0_1_out.data, 30,", block);
         }
 
         [Fact]

@@ -643,20 +643,24 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 
         private static void GenerateSendCyclicDynamicFrame(IBusCfgData busCfgData, VirtualFTComCode.VirtualFTComCode virtualCode, AddCodeLine addCodeLine, FrameVariable frameCache, FTComTaskAPI function, VirtualFTComCode.Variable CycleLo, VirtualFTComCode.Variable CycleHi, int indentation, VirtualFTComCode.Variable xcp_commit, Boolean XCPMode, BDASAccessors accessorObj)
         {
-            if (!XCPMode || !FrameRelatedChecker.IsXCPFrame(frameCache.RelatedFrame, accessorObj))
+            Boolean countersCheck = !XCPMode || !FrameRelatedChecker.IsXCPFrame(frameCache.RelatedFrame, accessorObj);
+            if (countersCheck)
             {
                 GenerateDynamicCyclicCountersCheck(virtualCode.KMatrixData, busCfgData, addCodeLine, frameCache, function, CycleLo, CycleHi, ref indentation, accessorObj);
 
                 addCodeLine("", indentation);
             }
 
-            // The counter check opens a block that is closed here together with the block left
-            // open by GenerateSendFrame.
+            // The block left open by GenerateSendFrame is closed here, and the counter check's
+            // block where it was opened (an XCP frame in XCP mode has none).
             GenerateSendFrame(virtualCode, addCodeLine, frameCache, function, ref indentation, xcp_commit, XCPMode, accessorObj);
 
             addCodeLine("}", --indentation);
 
-            addCodeLine("}", --indentation);
+            if (countersCheck)
+            {
+                addCodeLine("}", --indentation);
+            }
         }
 
 		/*
