@@ -1868,7 +1868,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                     if (switchCodeValues[i] != null)
                     {
                         code = GetConstantFrameEnableMuxSwitchIdentifier(ManipulationDataVariable, ".") + @" != " + switchCodeValues[i];
-                        if (i < (switchCodeValues.Count - 1))
+                        if (switchCodeValues.Cast<object>().Skip(i + 1).Any(v => v != null))
                         {
                             code += @" &&";
                         }
