@@ -314,6 +314,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                         text = statusVariable.Identifier + " = DSFTCOM_COMMIT_SUCCESSFUL;";
                         addCodeLine(text, indentation);
                         addCodeLine("}", --indentation);
+                        addCodeLine("else", indentation);
+                        addCodeLine("{", indentation++);
+                        text = statusVariable.Identifier + " = DSFTCOM_COMMIT_INVALID_SWITCH_CODE;";
+                        addCodeLine(text, indentation);
+                        addCodeLine("}", --indentation);
                         addCodeLine("}", --indentation);
                     }
 
