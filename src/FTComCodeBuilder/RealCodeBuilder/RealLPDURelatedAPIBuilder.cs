@@ -770,6 +770,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                     case EFrameTriggeringType.CYCLIC_AND_EVENT_FIFO:
                     case EFrameTriggeringType.CYCLIC_AND_EVENT_SINGLE:
                     case EFrameTriggeringType.EVENT_FIFO_THEN_CYCLIC:
+                    case EFrameTriggeringType.EVENT_SINGLE_THEN_CYCLIC:
                     case EFrameTriggeringType.CYCLIC_THEN_SINGLE:
                         GenerateEventCyclicTxPart(virtualCode, IPDUCache, Commit, UpdateBitIsOne,
                             CycleLo, CycleHi, transmissionMode,
