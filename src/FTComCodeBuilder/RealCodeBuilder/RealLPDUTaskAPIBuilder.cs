@@ -687,8 +687,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 
             updateFlag = TXF + "." + ((HALdsftcomFrame) TXF.DataType).RxUpdate;
 
-            // If neither enable variable exists, the line from the previous iteration is emitted
-            // again.
+            // If neither enable variable exists, no line is emitted for this PDU.
             if (updateFalgVar != null && updateElseFlagVar == null)
             {
                GeneratedCodeLine = updateFlag + " = " + updateFalgVar.Identifier + ";";
@@ -705,7 +704,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                GeneratedCodeLine = updateFlag + " = " + updateFalgVar.Identifier + " | " + updateElseFlagVar.Identifier + ";";
             }
 
-            addCodeLine(GeneratedCodeLine, indentation);
+            if (updateFalgVar != null || updateElseFlagVar != null)
+            {
+               addCodeLine(GeneratedCodeLine, indentation);
+            }
          }
 
 
@@ -1640,9 +1642,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                      addCodeLine(GeneratedCodeLine, indentation);
                      if (incPosSet)
                      {
-                        // The length is set from the operand twice before the memcpy and reset
-                        // afterwards. These two emitted lines must stay paired around the copy.
-                        GeneratedCodeLine = LPDUTwinLPDULengthIdentifier + " = " + LPDULengthIdentifier + " + " + LPDULengthIdentifier + ";";
+                        // The length is rounded up to an even count before the memcpy and set
+                        // again afterwards. These two emitted lines must stay paired around the copy.
+                        GeneratedCodeLine = LPDUTwinLPDULengthIdentifier + " = " + LPDULengthIdentifier + " + " + LPDULengthIdentifier + " % 2;";
                         addCodeLine(GeneratedCodeLine, indentation);
                      }
                      GeneratedCodeLine = "memcpy( ";
@@ -1721,7 +1723,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                   GenerateLPDUUnpackProIPDU(kMatrixData, virtualCode, addCodeLine, function, LPDUCache, true, indentation, XCPMode, false, accessorObj);
                }
             }
-            addCodeLine("}", indentation = indentation - 1);
+            if (createLPDURXDecision)
+            {
+               addCodeLine("}", indentation = indentation - 1);
+            }
          }
       }
 
