@@ -127,9 +127,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             CultureInfo culInfo = CultureInfo.GetCultureInfo("en-US");
             // with encoders this decimal value can be negative and it
             // needs to be converted to a ulong
-            nLoPart = Convert.ToUInt32(Convert.ToInt64(nValue, culInfo) & 0xffffffff);
+            nLoPart = Convert.ToUInt32((nValue < 0 ? unchecked((ulong)Convert.ToInt64(nValue, culInfo)) : Convert.ToUInt64(nValue, culInfo)) & 0xffffffff);
             sLoPart = nLoPart.ToString();
-            nHiPart = Convert.ToInt32(Convert.ToInt64(nValue, culInfo) >> 32);
+            nHiPart = unchecked((int)((nValue < 0 ? unchecked((ulong)Convert.ToInt64(nValue, culInfo)) : Convert.ToUInt64(nValue, culInfo)) >> 32));
             sHiPart = nHiPart.ToString();
             string lineToFormatted;
             DataType dataType = (DataType)(virtualCode.HALElements["UInt64"]);
