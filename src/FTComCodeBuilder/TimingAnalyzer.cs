@@ -75,9 +75,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
 
                 do
                 {
-                    // cycle below TaskBC wraps in uint arithmetic, which gives a non-multiple
-                    // unless TaskCR divides 2^32.
-                    if ((cycle - TaskBC) % TaskCR == 0)
+                    if (cycle >= TaskBC && (cycle - TaskBC) % TaskCR == 0)
                     {
                         if ((FrameOffset < TaskOffset) || ((cycle - FrameBC) % FrameCR != 0))
                         {
@@ -112,7 +110,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
             {
                 do
                 {
-                    if ((cycle - TaskBC) % TaskCR == 0)
+                    if (cycle >= TaskBC && (cycle - TaskBC) % TaskCR == 0)
                     {
                         if ((FrameOffset > TaskOffset) || ((cycle - FrameBC) % FrameCR != 0))
                         {
