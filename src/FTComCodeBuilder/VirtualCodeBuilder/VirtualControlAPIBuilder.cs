@@ -251,7 +251,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                 // Without a frame, only the function names are created, through CreateEmptyAPI,
                 // with no enable variable and no attachment to a frame.
                 VirtualAPIBuilder.CreateEmptyAPI(virtualCode, "dsftcom_ecu_tx_start_" + ECUShortName, EFTComControlAPIType.ECUTxStart);
-                VirtualAPIBuilder.CreateEmptyAPI(virtualCode, "dsftcom_ecu_tx_stop_" + ECUShortName, EFTComControlAPIType.ECUTxStart);
+                VirtualAPIBuilder.CreateEmptyAPI(virtualCode, "dsftcom_ecu_tx_stop_" + ECUShortName, EFTComControlAPIType.ECUTxStop);
             }
         }
 
