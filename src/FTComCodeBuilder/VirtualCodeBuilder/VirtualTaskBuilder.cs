@@ -87,6 +87,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                         }
                     }
 
+                    if (LPDU != HILFrame)
+                    {
+                        continue;
+                    }
+
                     foreach (IObjectBase inPort in accessorObj.BusCfgFrameIfc.Relations.IsChildOfBusCfgInPort.Children(LPDU))
                     {
                         IEnumerable<IObjectBase> tasks = accessorObj.BusCfgAbstractPortIfc.Relations.IsChildOfBusCfgCommunicationTask.Children(inPort);
@@ -378,6 +383,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.VirtualCodeBuil
                                             {
                                                 RXFound = true;
                                                 comTaskSender = comTask;
+                                                minimumRxBCtoCompare = TimingAnalyzer.GetRXBCToCompare(appFrame, comTask, accessorObj);
                                             }
                                         }
                                         else
