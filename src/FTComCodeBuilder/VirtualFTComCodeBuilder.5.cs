@@ -96,8 +96,9 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
                         VirtualFrameRelatedAPIBuilder.TXFramePack(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
                         VirtualFrameRelatedAPIBuilder.TXCreateCommitAPI(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
                     }
-                    // This type gets no all-frames cyclic start/stop API, unlike the other types
+                    // This type gets the all-frames cyclic start/stop API, like the other types
                     // with a cyclic part.
+                    VirtualControlAPIBuilder.TXCyclicAllStartStop(m_VirtualCode, FrameCacheVariable);
                     VirtualControlAPIBuilder.TXECUStartStop(m_VirtualCode, FrameCacheVariable, null, m_accessorObj);
                     VirtualTaskBuilder.TaskAPI(m_VirtualCode, FrameCacheVariable, m_PDUMode, m_accessorObj);
                     VirtualInitAPIBuilder.FTComInitAPI(m_VirtualCode, FrameCacheVariable);
