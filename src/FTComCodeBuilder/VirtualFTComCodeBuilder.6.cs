@@ -362,14 +362,16 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder
                                 }
                             }
 
-                            if (curFrameRelatedAPI.APIFunctionType == EFrameRelatedAPIType.SlotSWDisable)
+                            if (curFrameRelatedAPI.APIFunctionType == EFrameRelatedAPIType.SlotSWDisable
+                                && curFrameRelatedAPI.RelatedFrameCacheVariables.Contains(curFrameCacheVariable))
                             {
                                 if (!curLPDUCacheVariable.RelatedSlotSWDisable.Contains(curFrameRelatedAPI))
                                 {
                                     curLPDUCacheVariable.RelatedSlotSWDisable.Add(curFrameRelatedAPI);
                                 }
                             }
-                            else if (curFrameRelatedAPI.APIFunctionType == EFrameRelatedAPIType.SlotSWEnable)
+                            else if (curFrameRelatedAPI.APIFunctionType == EFrameRelatedAPIType.SlotSWEnable
+                                && curFrameRelatedAPI.RelatedFrameCacheVariables.Contains(curFrameCacheVariable))
                             {
                                 if (!curLPDUCacheVariable.RelatedSlotSWEnable.Contains(curFrameRelatedAPI))
                                 {
