@@ -47,9 +47,8 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
         }
 
         /// <summary>
-        /// Formats a call such as "F( a , b )". A separator is placed unless the running count
-        /// equals the parameter collection count, so a paramlist longer or shorter than the
-        /// collection gets a different separator layout. A null paramlist gives "F( )".
+        /// Formats a call such as "F( a , b )". A separator is placed between consecutive
+        /// entries of paramlist. A null paramlist gives "F( )".
         /// </summary>
         public string GetCallString (params string[] paramlist)
         {
@@ -62,7 +61,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
                 {
                     i++;
                     call += " " + param;
-                    if (i != ParametersCollection.Count)
+                    if (i != paramlist.Length)
                     {
                         call += " ,";
                     }
