@@ -104,9 +104,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
             IList<string> declaration = new List<string>();
             if (this.m_ExistenceInCodeOnProperty.Count > 0)
             {
-                // Several defines are joined with " && ", for example "#ifdef A && B"; the joined
-                // text is emitted as stored.
-                string definedOutputString = "#ifdef ";
+                // One define gives "#ifdef A"; several are joined with " && ", for example
+                // "#if defined(A) && defined(B)".
+                bool severalDefines = this.m_ExistenceInCodeOnProperty.Count > 1;
+                string definedOutputString = severalDefines ? "#if " : "#ifdef ";
                 int definedCounter = 0;
                 foreach (Define entry in this.m_ExistenceInCodeOnProperty)
                 {
@@ -115,7 +116,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
                         definedOutputString += " && ";
                     }
                     definedCounter++;
-                    definedOutputString += entry.Identifier;
+                    definedOutputString += severalDefines ? "defined(" + entry.Identifier + ")" : entry.Identifier;
                 }
                 declaration.Add(AlignCodeLine(definedOutputString, indentation));
             }
