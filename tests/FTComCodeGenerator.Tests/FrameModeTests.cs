@@ -73,6 +73,32 @@ namespace FTComCodeGenerator.Tests
             Assert.EndsWith("\tFrameCache_30_0_1_in.rx_update = 1;\n}", pack.Replace("\r", ""));
         }
 
+        [Fact]
+        public void CyclicRepetitiveFrameIsSentByTheTask()
+        {
+            GeneratorRun run = GeneratorRun.GenerateChanged("frame_mode.json", project =>
+            {
+                GeneratorRun.Node(project, "kTmEngineData_0")["attributes"]["FrameTriggeringType"] = "FTCom_Cyclic_Repetitive";
+                GeneratorRun.Node(project, "kTmEngineData_1")["attributes"]["FrameTriggeringType"] = "FTCom_Cyclic_Repetitive";
+            });
+
+            Assert.Contains("DSFRAL_COPY_FRAME_CACHE_TO_CNI_BUFFER( rtiflexrayconfigCtrlCC1, 0, FrameCache_10_0_1_out.data", run.Function("dsftcom_task_5ms"));
+        }
+
+        [Fact]
+        public void UnsignedSixtyFourBitInvalidValueAboveTheSignedRangeIsSplitIntoItsHalves()
+        {
+            GeneratorRun run = GeneratorRun.GenerateChanged("frame_mode.json", project =>
+            {
+                GeneratorRun.Node(project, "kCodingUINT64_64")["attributes"]["InvalidValueCorrectness"] = true;
+                GeneratorRun.Node(project, "kCodingUINT64_64")["attributes"]["CalculatedCodedInvalidValue"] = "18446744073709551615";
+                GeneratorRun.Node(project, "sDistance")["attributes"]["ValidityPort"] = true;
+            });
+
+            string task = run.Function("dsftcom_task_5ms");
+            Assert.Contains("n64bitData.low = (UInt32)4294967295;\n\t\t\t\t\tn64bitData.high = (UInt32)-1;\n\t\t\t\t\tif ( DSFRAL_COMPAREARR8WITH64(rg64bitDataArray, &n64bitData) )", task);
+        }
+
         [Theory]
         [InlineData("FIBEX", "2.0.1", "Monotone", "Big", 24u, 12u, 20u)]
         [InlineData("FIBEX", "2.0.1", "Monotone", "Little", 24u, 12u, 24u)]

@@ -1,5 +1,6 @@
 namespace FTComCodeGenerator.Tests
 {
+    using System.Linq;
     using System.Text.Json.Nodes;
     using Xunit;
 
@@ -48,6 +49,19 @@ namespace FTComCodeGenerator.Tests
         }
 
         [Fact]
+        public void EventOnceThenCyclicIpduIsCommittedByAnEventElseInItsCycle()
+        {
+            // PduA sends once on an event and then cyclically in transmission mode 1.
+            GeneratorRun run = GeneratorRun.GenerateChanged("xcp_pdu.json", project => GeneratorRun.Node(project, "kTmA1")["attributes"]["FrameTriggeringType"] = "EVENT_SINGLE_THEN_CYCLIC");
+
+            string check = run.Function("dsftcom_commit_condition_check_LPDU_10_0_1");
+            string modeOne = check.Substring(check.IndexOf("case 1:"), check.IndexOf("case 99:") - check.IndexOf("case 1:"));
+            Assert.Contains("if( IPDUCommit != 0 && dsftcom_dyn_et_tx_enable == 1 )", modeOne);
+            Assert.Contains("if( dsftcom_IPDU_check_and_change_cyclic_timing_PduA_10_0_1( curr_cycle_lo_value,  curr_cycle_hi_value,  1 ) == 1 )", modeOne);
+            Assert.Equal(check.Count(c => c == '{'), check.Count(c => c == '}'));
+        }
+
+        [Fact]
         public void InternallyReceivedIpduKeepsTheSixteenStatusBitsWhenItsSlotStaysEmpty()
         {
             // PduB is also received by the ECU itself; transmission modes give it a receive timing (mode 1) beside its send timing (mode 0).
@@ -57,6 +71,7 @@ namespace FTComCodeGenerator.Tests
                 GeneratorRun.Node(project, "pduB")["relations"]["IsChildOfBusCfgCommunicationTask"] = new JsonArray("task");
                 GeneratorRun.Node(project, "lpduTx")["relations"]["IsChildOfBusCfgInPort"] = new JsonArray("inPort");
                 GeneratorRun.Node(project, "inPort")["attributes"]["GenerateTRCPDUReceiveStatusVariables"] = true;
+                GeneratorRun.Node(project, "pduB")["attributes"]["IsRXPayloadLengthManipulable"] = true;
                 foreach (var timing in new[] { ("kPduA", 1, "FTCom_Cyclic"), ("kPduB", 1, "ST"), ("kPduB", 0, "FTCom_Status"), ("kPduRx", 1, "ST") })
                 {
                     project["kMatrix"].AsArray().Add(JsonNode.Parse("{\"id\": \"tm" + timing.Item1 + timing.Item2 + "\", \"entity\": \"TransmissionModeDeclaration\", \"relations\": {\"IsChildOfKMatrixFrame\": [\"" + timing.Item1 + "\"]}}"));
@@ -66,7 +81,7 @@ namespace FTComCodeGenerator.Tests
             });
 
             string task = run.Function("dsftcom_task_5ms");
-            Assert.Contains("memcpy( LPDUCache_10_0_1_in.data, LPDUCache_10_0_1_out.data, LPDUCache_10_0_1_in.payload_length);", task);
+            Assert.Contains("LPDUCache_10_0_1_in.payload_length = LPDUCache_10_0_1_out.payload_length + LPDUCache_10_0_1_out.payload_length % 2;\n\t\t\tmemcpy( LPDUCache_10_0_1_in.data, LPDUCache_10_0_1_out.data, LPDUCache_10_0_1_in.payload_length);", task);
             Assert.Contains("DsFtcomRxFrame_PduB_10_0_1_ErrorStatus = FrameCache_PduB_10_0_1_in.rx_status_ext.FrameRXStatus_reg  & 0x0000ffff;", task);
             Assert.DoesNotContain("& 0x0000fff;", task);
         }

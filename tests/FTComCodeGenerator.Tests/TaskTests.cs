@@ -51,6 +51,7 @@ namespace FTComCodeGenerator.Tests
         [InlineData(1, 4, 11, 1, 2, 30, 3)]    // task cycles alternate with frame cycles: the last task cycle before the slot
         [InlineData(1, 2, 3, 1, 2, 30, 1)]     // same base cycle and repetition: the frame's cycle
         [InlineData(1, 64, 3, 1, 2, 5, 63)]    // walking back below cycle 0 wraps to cycle 63
+        [InlineData(1, 5, 30, 2, 5, 5, 2)]     // repetition 5: a cycle below the task's base cycle is no task cycle
         public void TaskSendsInTheLastTaskCycleBeforeTheSlot(int frameBC, int frameCR, int frameOffset, int taskBC, int taskCR, int taskOffset, int cycle)
         {
             Timing timing = new Timing(frameBC, frameCR, frameOffset, taskBC, taskCR, taskOffset);
@@ -65,6 +66,7 @@ namespace FTComCodeGenerator.Tests
         [InlineData(0, 4, 40, 1, 2, 30, 1)]    // the first task cycle after the slot
         [InlineData(1, 2, 40, 1, 2, 5, 1)]     // same base cycle and repetition: the frame's cycle
         [InlineData(63, 64, 40, 0, 64, 5, 0)]  // walking forward past cycle 63 wraps to cycle 0
+        [InlineData(2, 5, 3, 3, 5, 30, 3)]     // repetition 5: a cycle below the task's base cycle is no task cycle
         public void TaskReceivesInTheFirstTaskCycleAfterTheSlot(int frameBC, int frameCR, int frameOffset, int taskBC, int taskCR, int taskOffset, int cycle)
         {
             Timing timing = new Timing(frameBC, frameCR, frameOffset, taskBC, taskCR, taskOffset);
