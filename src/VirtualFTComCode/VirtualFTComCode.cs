@@ -1,256 +1,171 @@
 namespace torneTec.FlexRayMM.FTComCodeGenerator.VirtualFTComCode
 {
-    /// <summary>
-    /// This class extends the Structure class. It represents a message manipulation structure used in DS FTCOM in the virtual code.
-    /// </summary>
-    internal class dsftcomMessageManipulationData : Structure
-    {
-        /// <summary>
-        /// Each field stays null until its property is set, and the getter returns null until then.
-        /// </summary>
-        private Variable constant_value = null;
-        private Variable dynamic_value = null;
-        private Variable constant_status = null;
-        private Variable dynamic_status = null;
+  #region Standard using statements
+  using System.Collections.Generic;
+  #endregion
 
-        private DataType m_DataType;
-        private DataType m_MessageDataType;
+  #region Private Using statements
+  #endregion
 
-        /// <summary>
-        /// Initializes a dsftcomMessageManipulationData object with specified data.
-        /// </summary>
-        public dsftcomMessageManipulationData(string identifier, int order, DataType dataType, DataType messageDataType)
-            : base(identifier, order)
-        {
-            // Kept apart from messageDataType because the value provider's type and the message
-            // API's type may differ.
-            m_DataType = dataType;
-            m_MessageDataType = messageDataType;
-        }
-
-        /// <summary>
-        /// Gets or sets the ConstantValue variable.
-        /// </summary>
-        internal Variable ConstantValue
-        {
-            get { return constant_value; }
-            set
-            {
-                // Every set also calls AddField, so setting a property twice adds the variable to
-                // the structure twice.
-                constant_value = value;
-                // The structure's field order follows the order in which these properties are set,
-                // not the order the fields are declared.
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the DynamicValue variable.
-        /// </summary>
-        internal Variable DynamicValue
-        {
-            get { return dynamic_value; }
-            set
-            {
-                dynamic_value = value;
-                // As with ConstantValue, each set adds another field, so a second set does not
-                // replace the first.
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the ConstantStatus variable.
-        /// </summary>
-        internal Variable ConstantStatus
-        {
-            get { return constant_status; }
-            set
-            {
-                constant_status = value;
-                // Each set adds another field, so this setter should be called once per instance.
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the DynamicStatus variable.
-        /// </summary>
-        internal Variable DynamicStatus
-        {
-            get { return dynamic_status; }
-            set
-            {
-                dynamic_status = value;
-                // Each set adds another field, so this setter should be called once per instance.
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets the data type of the ValueProvider.
-        /// </summary>
-        internal DataType DataType
-        {
-            get { return m_DataType; }
-        }
-
-        /// <summary>
-        /// Gets the data type of the dsftcom Message API.
-        /// </summary>
-        internal DataType MessageDataType
-        {
-            get { return m_MessageDataType; }
-        }
-    }
+  /// <summary>
+  /// Implements virtual FTCOM code class that includes the information about the functions, variables, structures, enumerations, macros, ...
+  /// which should be used by hal, target and simulation for generating FTCom API
+  /// </summary>
+  internal class VirtualFTComCode
+  {
+    #region private fields
 
     /// <summary>
-    /// This class extends the Structure class. It represents a frame commit manipulation structure used in DS FTCOM in the virtual code.
+    /// All containers are keyed by identifier, so adding two elements with the same identifier
+    /// throws in Dictionary.Add.
     /// </summary>
-    internal class dsftcomFrameCommitManipulationData : Structure
-    {
-        /// <summary>
-        /// Each field stays null until its property is set; each setter also adds the variable as a
-        /// structure field.
-        /// </summary>
-        private Variable constant_commit = null;
-        private Variable constant_switch_code = null;
-        private Variable last_valid_constant_switch_code = null;
-        private Variable dynamic_commit = null;
-        private Variable dynamic_switch_code = null;
-        private Variable last_valid_dynamic_switch_code = null;
-
-        /// <summary>
-        /// Initializes a dsftcomFrameCommitManipulationData object with specified data.
-        /// </summary>
-        public dsftcomFrameCommitManipulationData(string identifier, int order)
-            : base(identifier, order)
-        {
-        }
-
-        /// <summary>
-        /// Gets or sets the ConstantCommit variable.
-        /// </summary>
-        internal Variable ConstantCommit
-        {
-            get { return constant_commit; }
-            set
-            {
-                constant_commit = value;
-                // Field order in the generated structure follows the order in which the setters
-                // are called.
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the DynamicCommit variable.
-        /// </summary>
-        internal Variable DynamicCommit
-        {
-            get { return dynamic_commit; }
-            set
-            {
-                dynamic_commit = value;
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the ConstantSwitchCode variable.
-        /// </summary>
-        internal Variable ConstantSwitchCode
-        {
-            get { return constant_switch_code; }
-            set
-            {
-                constant_switch_code = value;
-                // Each set adds another field, so each property should be set once per instance.
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the LastValidConstantSwitchCode variable.
-        /// </summary>
-        internal Variable LastValidConstantSwitchCode
-        {
-            get { return last_valid_constant_switch_code; }
-            set
-            {
-                // The last valid switch code is its own field, kept beside ConstantSwitchCode.
-                last_valid_constant_switch_code = value;
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the DynamicSwitchCode variable.
-        /// </summary>
-        internal Variable DynamicSwitchCode
-        {
-            get { return dynamic_switch_code; }
-            set
-            {
-                dynamic_switch_code = value;
-                AddField(value);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the LastValidDynamicSwitchCode variable.
-        /// </summary>
-        internal Variable LastValidDynamicSwitchCode
-        {
-            get { return last_valid_dynamic_switch_code; }
-            set
-            {
-                // Each set adds another field, so each property should be set once per instance.
-                last_valid_dynamic_switch_code = value;
-                AddField(value);
-            }
-        }
-    }
+    internal IDictionary<string, Function> m_APIContainer;
+    private IDictionary<string, Define> m_MacroAPIContainer;
+    internal IDictionary<string, Variable> m_VariablesContainer;
+    internal IDictionary<string, Structure> m_StructuresContainer;
+    private IDictionary<string, Typedef> m_TypeDefsContainer;
+    private IDictionary<string, Define> m_MacrosContainer;
+    private IDictionary<string, Define> m_ConfigMacrosContainer;
+    /// <summary>
+    /// HAL base types such as "void", "UInt8" and "UInt32" are looked up here by their C name and
+    /// cast to DataType. The lookup throws if a name has not been added before the builders run.
+    /// </summary>
+    internal IDictionary<string, DeclaredElement> m_HALElements;
+    private FTComCodeGeneratorSettings m_GeneratorSettings;
+    /// <summary>
+    /// Starts as false; nothing in this class sets it to true.
+    /// </summary>
+    private bool m_PDUMode = false;
 
     /// <summary>
-    /// This class extends the Function class. It represents a inserted API function.
+    /// The K matrix data, bus configuration data and settings stay null until they are assigned
+    /// through their setters.
     /// </summary>
-    internal class SignalRelatedAPI : Function
+    private torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel.IKMatrixData m_kMatrixData;
+    private torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel.IBusCfgData m_busCfgData;
+
+    /// <summary>
+    /// No property exposes this field, so its value cannot be read or set from outside the class.
+    /// </summary>
+    private BDASAccessors m_accessorObj;
+    #endregion
+
+
+    #region public methods
+    /// <summary>
+    /// Constructor to create a new object of the class
+    /// </summary>
+    public VirtualFTComCode()
     {
-        //correlated message variable.
-        private MessageVariable m_RelatedMessageVariable = null;
-        //one of the message manipulation APIs
-        private ESignalRelatedAPIType m_APIFunctionType;
+      // This dictionary is created again at the end of the constructor, so the instance from this
+      // line is replaced and never used.
+      this.m_HALElements = new Dictionary<string, DeclaredElement>();
 
-        /// <summary>
-        /// Initializes a new instance of the SignalRelatedAPI class.
-        /// </summary>
-        public SignalRelatedAPI(DataType type, string identifier, int order, ESignalRelatedAPIType APIFunctionType, MessageVariable relatedMessageVariable)
-            : base(type, identifier, order)
-        {
-            // May be null when no message variable is passed, and RelatedMessageVariable then
-            // returns null.
-            m_APIFunctionType = APIFunctionType;
-            m_RelatedMessageVariable = relatedMessageVariable;
-        }
+      this.m_APIContainer = new Dictionary<string, Function>();
+      this.m_MacroAPIContainer = new Dictionary<string, Define>();
+      this.m_VariablesContainer = new Dictionary<string, Variable>();
+      this.m_StructuresContainer = new Dictionary<string, Structure>();
+      this.m_TypeDefsContainer = new Dictionary<string, Typedef>();
+      this.m_MacrosContainer = new Dictionary<string, Define>();
+      this.m_ConfigMacrosContainer = new Dictionary<string, Define>();
 
-        /// <summary>
-        /// Gets the correlated message cache variable related to this API.
-        /// </summary>
-        public MessageVariable RelatedMessageVariable
-        {
-            get { return m_RelatedMessageVariable; }
-        }
-
-        /// <summary>
-        /// Gets the API function type.
-        /// </summary>
-        public ESignalRelatedAPIType APIFunctionType
-        {
-            get { return m_APIFunctionType; }
-        }
+      this.m_HALElements = new Dictionary<string, DeclaredElement>();
     }
 
 
+
+
+
+    #endregion
+
+
+    #region public properties
+
+    /// <summary>
+    /// The container properties return the dictionaries themselves, so callers add to and remove
+    /// from the model directly.
+    /// </summary>
+    public IDictionary<string, Function> APIContainer
+    {
+      get { return this.m_APIContainer; }
+    }
+
+    public IDictionary<string, Define> MacroAPIContainer
+    {
+      get { return this.m_MacroAPIContainer; }
+    }
+
+    public IDictionary<string, Variable> VariablesContainer
+    {
+      get { return this.m_VariablesContainer; }
+    }
+
+    public IDictionary<string, Structure> StructuresContainer
+    {
+      get { return this.m_StructuresContainer; }
+    }
+
+    public IDictionary<string, Typedef> TypeDefsContainer
+    {
+      get { return this.m_TypeDefsContainer; }
+    }
+
+    public IDictionary<string, Define> MacrosContainer
+    {
+      get { return this.m_MacrosContainer; }
+    }
+
+    public IDictionary<string, Define> ConfigMacrosContainer
+    {
+      get { return this.m_ConfigMacrosContainer; }
+    }
+
+    public IDictionary<string, DeclaredElement> HALElements
+    {
+      get { return m_HALElements; }
+    }
+
+
+    /// <summary>
+    /// Gets or sets the K Matrix Data
+    /// </summary>
+    public torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel.IKMatrixData KMatrixData
+    {
+      get { return m_kMatrixData; }
+      set { m_kMatrixData = value; }
+    }
+
+    /// <summary>
+    /// Gets or sets the bus configuration data.
+    /// </summary>
+    public torneTec.Bus.Common.BusDataAccessSupporter.Interfaces.FlexRayDataModel.IBusCfgData BusCfgData
+    {
+      get { return m_busCfgData; }
+      set { m_busCfgData = value; }
+    }
+
+
+
+
+    /// <summary>
+    /// Gets or sets the FTCom code generator settings
+    /// </summary>
+    public FTComCodeGeneratorSettings GeneratorSettings
+    {
+      get { return this.m_GeneratorSettings; }
+      set { this.m_GeneratorSettings = value; }
+    }
+
+
+    public bool PDUMode
+    {
+      get { return this.m_PDUMode; }
+      set { this.m_PDUMode = value; }
+    }
+
+
+    #endregion
+
+
+  }
 }
