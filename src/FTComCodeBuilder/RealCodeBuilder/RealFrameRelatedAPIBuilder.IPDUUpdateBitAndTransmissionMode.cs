@@ -275,7 +275,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         {
             String commentStr;
 
-            FrameVariable IPDU = function.RelatedFrameCacheVariable;  //Defect #93953
+            FrameVariable IPDU = function.RelatedFrameCacheVariable;
 
             String autoBitIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).AutomaticPDUUpdateEnable.Identifier;
             String dataIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).Data.Identifier;
@@ -305,7 +305,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         {
             String commentStr;
 
-            FrameVariable IPDU = function.RelatedFrameCacheVariable;  //Defect #93953
+            FrameVariable IPDU = function.RelatedFrameCacheVariable;
 
 
             String autoBitIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).AutomaticPDUUpdateEnable.Identifier;
@@ -322,7 +322,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         {
             String commentStr;
 
-            FrameVariable IPDU = function.RelatedFrameCacheVariable;  //Defect #93953
+            FrameVariable IPDU = function.RelatedFrameCacheVariable;
 
             String autoBitIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).AutomaticPDUUpdateEnable.Identifier;
             String pduUpdateIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).PDUUpdateIndirect.Identifier;
@@ -356,7 +356,6 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             // is used below.
             function.ParametersCollection.TryGetValue("transmissionModeValue", out transmissionModeValue);
 
-            //Defect #93953
             String switchIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).TransmissionModeSelector.Identifier;
             Boolean isMux = accessorObj.KMatrixFrameIfc.Relations.IsParentOfKMatrixFrameMultiplexer.Children(frame).Count()>0;
 
@@ -424,7 +423,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         {
             String commentStr;
 
-            FrameVariable IPDU = function.RelatedFrameCacheVariable;  //Defect #93953
+            FrameVariable IPDU = function.RelatedFrameCacheVariable;
 
             String autoBitIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).AutomaticPDUUpdateEnable.Identifier;
             String pduUpdateIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).PDUUpdate.Identifier;
@@ -451,7 +450,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
         {
             String commentStr;
 
-            FrameVariable IPDU = function.RelatedFrameCacheVariable;  //Defect #93953
+            FrameVariable IPDU = function.RelatedFrameCacheVariable;
 
             String pduUpdateIdentifier = IPDU.Identifier + "." + ((HALdsftcomFrame)IPDU.DataType).PDUUpdate.Identifier;
 
