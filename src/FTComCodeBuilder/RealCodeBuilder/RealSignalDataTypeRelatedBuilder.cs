@@ -127,9 +127,10 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             CultureInfo culInfo = CultureInfo.GetCultureInfo("en-US");
             // with encoders this decimal value can be negative and it
             // needs to be converted to a ulong
-            nLoPart = Convert.ToUInt32((nValue < 0 ? unchecked((ulong)Convert.ToInt64(nValue, culInfo)) : Convert.ToUInt64(nValue, culInfo)) & 0xffffffff);
+            ulong nBits = nValue < 0 ? unchecked((ulong)Convert.ToInt64(nValue, culInfo)) : Convert.ToUInt64(nValue, culInfo);
+            nLoPart = Convert.ToUInt32(nBits & 0xffffffff);
             sLoPart = nLoPart.ToString();
-            nHiPart = unchecked((int)((nValue < 0 ? unchecked((ulong)Convert.ToInt64(nValue, culInfo)) : Convert.ToUInt64(nValue, culInfo)) >> 32));
+            nHiPart = unchecked((int)(nBits >> 32));
             sHiPart = nHiPart.ToString();
             string lineToFormatted;
             DataType dataType = (DataType)(virtualCode.HALElements["UInt64"]);
