@@ -43,6 +43,28 @@ namespace FTComCodeGenerator.Tests
             Assert.Equal(given == 0 ? "data_id_array[0] = 0;" : "data_id_array[15] = 115;", writes.Last());
         }
 
+        /// <summary>A description whose signal IPDU has no data offset gets 0, and the descriptions after it are still filled.</summary>
+        [Fact]
+        public void EveryAllocatedSignalGroupIsFilledWhenADataOffsetIsMissing()
+        {
+            GeneratorRun run = GeneratorRun.GenerateChanged(Sample, project =>
+            {
+                GeneratorRun.Node(project, "kE2eIpduTx")["attributes"].AsObject().Remove("DataOffset");
+                JsonArray kMatrix = project["kMatrix"].AsArray();
+                kMatrix.Add(JsonNode.Parse("{\"id\": \"kE2eTx2\", \"entity\": \"EndToEndProtection\", \"attributes\": {\"ShortName\": \"TxProtection2\"}}"));
+                kMatrix.Add(JsonNode.Parse("{\"id\": \"kE2eIpduTx2\", \"entity\": \"EndToEndProtectionSignalIPDU\", \"attributes\": {\"DataOffset\": 16}, \"relations\": {\"IsChildOfKMatrixEndToEndProtection\": [\"kE2eTx2\"]}}"));
+                kMatrix.Add(JsonNode.Parse("{\"id\": \"kE2eDescTx2\", \"entity\": \"EndToEndDescription\", \"attributes\": {\"Category\": \"PROFILE_02\", \"DataIDs\": [7]}, \"relations\": {\"IsChildOfKMatrixEndToEndProtection\": [\"kE2eTx2\"]}}"));
+                GeneratorRun.Node(project, "kFrameTx")["relations"]["IsChildOfKMatrixEndToEndProtectionSignalIPDU"].AsArray().Add("kE2eIpduTx2");
+            });
+
+            string group = run.Function("dsftcom_tx_crc_signal_group_init_10_0_1");
+            Assert.Contains("sizeof(dsftcomCRCSignalGroupData)*2);", group);
+            Assert.Contains("CRCSignalGroupsData_10_0_1_out[0].data_offset = 0;", group);
+            Assert.Contains("CRCSignalGroupsData_10_0_1_out[0].max_delta_counter_init = 1;", group);
+            Assert.Contains("CRCSignalGroupsData_10_0_1_out[1].data_offset = 16;", group);
+            Assert.Contains("CRCSignalGroupsData_10_0_1_out[1].data_id_array[0] = 7;", group);
+        }
+
         /// <summary>The start bits handed to dsftcom_crc go in ascending order, whatever the order of the instances, with their lengths.</summary>
         [Fact]
         public void StartBitsGoInBitOrderWithTheirLengths()

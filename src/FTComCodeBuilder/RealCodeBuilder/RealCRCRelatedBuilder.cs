@@ -66,18 +66,16 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
             {
                 string preapd = frameCache.CRCSignalGroupsDataVariable.Identifier+"["+tmpidx.ToString()+"].";
                 IEnumerable<IObjectBase> e2eProSignalBos = accessorObj.KMatrixE2EDescription.Relations.IsChildOfKMatrixEndToEndProtection.Children(instance);
-                // Stops at the first description that has no protected signal, no IPDU link or no
-                // data offset. Later groups are left unfilled even though the allocation counted
-                // them.
-                if (e2eProSignalBos.Count() == 0)
-                    break;
-                IEnumerable<IObjectBase> e2eProObjs = accessorObj.KMatrixE2EProtection.Relations.IsParentOfKMatrixEndToEndProtectionSignalIPDU.Children(e2eProSignalBos.First());
-                if (e2eProObjs.Count() == 0)
-                    break;      
-                long? tmpdataoffset = accessorObj.KMatrixE2ESignalIPDU.Data.DataOffset.GetValue(e2eProObjs.First());
-                if (tmpdataoffset == null)
-                    break; 
-                string dataoffsetStr = tmpdataoffset.ToString();
+                // A description without a protected signal, an IPDU link or a data offset gets
+                // data offset 0, like any other missing value, so every allocated group is filled.
+                long? tmpdataoffset = null;
+                if (e2eProSignalBos.Count() > 0)
+                {
+                    IEnumerable<IObjectBase> e2eProObjs = accessorObj.KMatrixE2EProtection.Relations.IsParentOfKMatrixEndToEndProtectionSignalIPDU.Children(e2eProSignalBos.First());
+                    if (e2eProObjs.Count() > 0)
+                        tmpdataoffset = accessorObj.KMatrixE2ESignalIPDU.Data.DataOffset.GetValue(e2eProObjs.First());
+                }
+                string dataoffsetStr = tmpdataoffset != null ? tmpdataoffset.ToString() : "0";
                 codeLine = preapd + dataoffStr + " = " + dataoffsetStr + ";";
                 addCodeLine(codeLine, indentation);
 
