@@ -99,6 +99,17 @@ namespace FTComCodeGenerator.Tests
             Assert.Contains("n64bitData.low = (UInt32)4294967295;\n\t\t\t\t\tn64bitData.high = (UInt32)-1;\n\t\t\t\t\tif ( DSFRAL_COMPAREARR8WITH64(rg64bitDataArray, &n64bitData) )", task);
         }
 
+        /// <summary>The update bit is read whether the value is sign-extended (Level, 6 bits in Int8) or not (Temp).</summary>
+        [Theory]
+        [InlineData("Level", "kILevel", "nIntData >>= 2;\n\t\t\t\t\tdsftcom_Level.value = ( Int8 )nIntData;\n")]
+        [InlineData("Temp", "kITemp", "dsftcom_Temp.value = ( Float32 )nData;\n")]
+        public void ReceivedSignalReadsItsUpdateBitAfterItsValue(string signal, string instance, string valueStored)
+        {
+            GeneratorRun run = GeneratorRun.GenerateChanged("frame_mode.json", project => GeneratorRun.Node(project, instance)["attributes"]["UpdateBitPosition"] = 40);
+
+            Assert.Contains(valueStored + "\t\t\t\t\t{\n\t\t\t\t\t\tUInt8 nData;\n\t\t\t\t\t\tDSFRAL_UNPACK_MESSAGE_FROM_FRAME_CACHELE( FrameCache_20_0_1_in.data, nData, 40, 1);\n\t\t\t\t\t\tdsftcom_" + signal + ".update_bit_value = (UInt32) nData;", run.Function("dsftcom_task_5ms"));
+        }
+
         [Theory]
         [InlineData("FIBEX", "2.0.1", "Monotone", "Big", 24u, 12u, 20u)]
         [InlineData("FIBEX", "2.0.1", "Monotone", "Little", 24u, 12u, 24u)]

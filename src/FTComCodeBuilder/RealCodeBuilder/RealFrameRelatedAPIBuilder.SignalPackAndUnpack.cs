@@ -408,41 +408,41 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                     sCodeLine = messageDataVarName + " = ( " + SignalDataTypeChecker.GetSignalDataTypeDeclaration(message) + " )nData;";
                     addCodeLine(sCodeLine, indentation);
                 }
+            }
 
-                // The update bit is read only in this branch, so it is not generated when sign
-                // extension applies.
-                if (signalHasUpdateBit)
+            // The update bit is read after the value is stored, with or without sign
+            // extension.
+            if (signalHasUpdateBit)
+            {
+                // The extra block lets this one-byte nData shadow the outer nData while the
+                // update bit is read.
+                addCodeLine("{", indentation++);
+
+                BasicDataType baseType = new BasicDataType("UInt8", 8);
+                Variable variable = new Variable(baseType, "nData", 0);
+
+                sCodeLine = variable.GetDeclarationString() + ";";
+                addCodeLine(sCodeLine, indentation);
+
+                if (accessorObj.BusCfgFrameIfc.Data.IgnoreUpdateBit.GetValue(frameCache.RelatedFrame).HasValue != false)
                 {
-                    // The extra block lets this one-byte nData shadow the outer nData while the
-                    // update bit is read.
-                    addCodeLine("{", indentation++);
-
-                    BasicDataType baseType = new BasicDataType("UInt8", 8);
-                    Variable variable = new Variable(baseType, "nData", 0);
-
-                    sCodeLine = variable.GetDeclarationString() + ";";
-                    addCodeLine(sCodeLine, indentation);
-
-                    if (accessorObj.BusCfgFrameIfc.Data.IgnoreUpdateBit.GetValue(frameCache.RelatedFrame).HasValue != false)
-                    {
-                        Convert.ToBoolean((bool)accessorObj.BusCfgFrameIfc.Data.IgnoreUpdateBit.GetValue(frameCache.RelatedFrame));
-                    }
-
-                    String messageFrameInterpreter = "DSFRAL_UNPACK_MESSAGE_FROM_FRAME_CACHELE( ";
-                    if (signalInstanceEndianess == EEndianessType.Big)
-                    {
-                        messageFrameInterpreter = "DSFRAL_UNPACK_MESSAGE_FROM_FRAME_CACHEBE( ";
-                    }
-
-                    // The update bit is read as a one-bit field with the same endianness macro
-                    // family as the signal.
-                    sCodeLine = messageFrameInterpreter + frameDataName + ", " + variable + ", " + updateBitPosition + ", " + 1 + ");";
-                    addCodeLine(sCodeLine, indentation);
-
-                    sCodeLine = message.Identifier + "." + ((MessageType)message.DataType).UpdateBit.Identifier + " = (UInt32) " + messageDataName + ";";
-                    addCodeLine(sCodeLine, indentation);
-                    addCodeLine("}", --indentation);
+                    Convert.ToBoolean((bool)accessorObj.BusCfgFrameIfc.Data.IgnoreUpdateBit.GetValue(frameCache.RelatedFrame));
                 }
+
+                String messageFrameInterpreter = "DSFRAL_UNPACK_MESSAGE_FROM_FRAME_CACHELE( ";
+                if (signalInstanceEndianess == EEndianessType.Big)
+                {
+                    messageFrameInterpreter = "DSFRAL_UNPACK_MESSAGE_FROM_FRAME_CACHEBE( ";
+                }
+
+                // The update bit is read as a one-bit field with the same endianness macro
+                // family as the signal.
+                sCodeLine = messageFrameInterpreter + frameDataName + ", " + variable + ", " + updateBitPosition + ", " + 1 + ");";
+                addCodeLine(sCodeLine, indentation);
+
+                sCodeLine = message.Identifier + "." + ((MessageType)message.DataType).UpdateBit.Identifier + " = (UInt32) " + messageDataName + ";";
+                addCodeLine(sCodeLine, indentation);
+                addCodeLine("}", --indentation);
             }
                         
             // Physical conversion is generated only for the flat-code-file conversion layer and
