@@ -1160,17 +1160,17 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                     codeLine = locMsgVarName + " = ( " + SignalDataTypeChecker.GetSignalDataTypeDeclaration(messageVariable) + " )nData;";
                     addCodeLine(codeLine, indentation);
                 }
+            }
 
-                // Physical conversion is emitted only after the raw value has been stored, because
-                // it reads the raw value of the message.
-                EPhysicalDataTypeConversionLayer conv = DataStructureAnalyzer.CheckPhysicalDataTypeConversionLayer(virtualCode.BusCfgData.Entities.Root.TopNodes.First(), accessorObj);
-                if ((conv == EPhysicalDataTypeConversionLayer.ECU) && ((MessageType)messageVariable.DataType).PhysValue != null)
-                {
-                    Variable msgValueVar = ((MessageType)messageVariable.DataType).Value;
-                    Variable msgPhysValueVar = ((MessageType)messageVariable.DataType).PhysValue;
-                    string physicalConversionCode = RealSignalDataTypeRelatedBuilder.GetPhysicalConversionCode(messageVariable, msgValueVar, msgPhysValueVar, accessorObj);
-                    addCodeLine(physicalConversionCode, indentation);
-                }
+            // Physical conversion is emitted only after the raw value has been stored, because
+            // it reads the raw value of the message.
+            EPhysicalDataTypeConversionLayer conv = DataStructureAnalyzer.CheckPhysicalDataTypeConversionLayer(virtualCode.BusCfgData.Entities.Root.TopNodes.First(), accessorObj);
+            if ((conv == EPhysicalDataTypeConversionLayer.ECU) && ((MessageType)messageVariable.DataType).PhysValue != null)
+            {
+                Variable msgValueVar = ((MessageType)messageVariable.DataType).Value;
+                Variable msgPhysValueVar = ((MessageType)messageVariable.DataType).PhysValue;
+                string physicalConversionCode = RealSignalDataTypeRelatedBuilder.GetPhysicalConversionCode(messageVariable, msgValueVar, msgPhysValueVar, accessorObj);
+                addCodeLine(physicalConversionCode, indentation);
             }
             addCodeLine("}", --indentation);
         }
