@@ -276,9 +276,7 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
 
                 case EFrameTriggeringType.EventAndChanged:
                 case EFrameTriggeringType.EventChangedRepeating:
-                    // In this case the generated frame enable test checks only the source switch
-                    // and not the constant enable flag, and no frame commit chain is emitted
-                    // outside the mode 99 block.
+                    // In this case no frame commit chain is emitted outside the mode 99 block.
                     if (accessorObj.KMatrixFrameIfc.Relations.IsParentOfKMatrixFrameMultiplexer.Children(relatedKMatrixFrame).Count() > 0)
                     {
                         // multiplexer
@@ -390,8 +388,11 @@ namespace torneTec.FlexRayMM.FTComCodeGenerator.FTComCodeBuilder.RealCodeBuilder
                                 ConstantSwitchCode != null)
                         {
                             codeLine += "if (" + RealDataManipulationLayerBuilder.GetSourceSwitchIdentifier(relatedFrameCacheVariable.RelatedTXFrameEnableManipulationControlVariable, ".");
-                            codeLine += " == 1" + " )";
-                            addCodeLine(codeLine, indentation);
+                            codeLine += " == 1" + " &&";
+                            addCodeLine(codeLine, indentation++);
+                            codeLine = RealDataManipulationLayerBuilder.GetConstantFrameEnableIdentifier(relatedFrameCacheVariable.RelatedTXFrameEnableManipulationDataVariable, ".");
+                            codeLine += " != 0" + ")";
+                            addCodeLine(codeLine, indentation--);
 
                             addCodeLine("{", indentation++);
                             codeLine = nDataStr + " = (" + type + ")" + RealDataManipulationLayerBuilder.GetConstantFrameEnableMuxSwitchIdentifier(relatedFrameCacheVariable.RelatedTXFrameEnableManipulationDataVariable, ".") + ";";
